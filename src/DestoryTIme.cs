@@ -1,0 +1,20 @@
+using UnityEngine;
+using DG.Tweening;
+
+public class DestoryTIme : MonoBehaviour 
+{
+    public float time;
+    void Start()
+    {
+        // The object is destroyed time seconds after Start; a time of 0 destroys it on the next
+        // tween update.
+        TweenSettingsExtensions.AppendCallback(TweenSettingsExtensions.AppendInterval(DOTween.Sequence(), time), () => 
+        {
+            GameObject.Destroy(this.gameObject);
+        });
+    }
+    // Update is called once per frame
+    void Update () {
+	
+	}
+}

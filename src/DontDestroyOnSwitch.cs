@@ -1,0 +1,16 @@
+using UnityEngine;
+
+/// <summary>
+/// 不会销毁
+/// </summary>
+public class DontDestroyOnSwitch : MonoBehaviour {
+
+	/// <summary>
+	/// Awake this instance.
+	/// </summary>
+	void Awake() {
+        DontDestroyOnLoad(gameObject);
+        // -1 is SleepTimeout.NeverSleep, so the screen stays on while the app runs.
+        Screen.sleepTimeout = -1;
+    }
+}

@@ -1,0 +1,18 @@
+/// <summary>
+/// Class GameModleType.
+/// </summary>
+public class GameModleType
+{
+    /// <summary>
+    /// The m o d l e_ common
+    /// </summary>
+    public static int MODLE_COMMON = 1;
+    /// <summary>
+    /// The m o d l e_ memory
+    /// </summary>
+    public static int MODLE_MEMORY = 3;
+    /// <summary>
+    /// The m o d l e_ color
+    /// </summary>
+	public static int MODLE_COLOR = 2;
+}

@@ -1,0 +1,4 @@
+//道具数据结构
+public class ItemModels : ModelsBase
+{
+}

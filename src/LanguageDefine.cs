@@ -1,0 +1,6 @@
+public  class LanguageDefine 
+{
+	public int wordid;
+	public string English;
+	public string Chinese;
+}

@@ -1,0 +1,6 @@
+/// <summary>
+/// Class ModelsBase.
+/// </summary>
+public class ModelsBase
+{
+}

@@ -1,0 +1,29 @@
+using UnityEngine;
+using UnityEngine.UI;
+
+public class LockSuceess : MonoBehaviour
+{
+    public Transform m_Icon;
+    // Use this for initialization
+    void Start()
+    {
+        // The icon uses the current theme, which ClickThem set to the unlocked one.
+        GameObject gameObject = (GameObject)Instantiate(ResourcesLoad.Load("Prefab/Ui/Continu/theme" + (ControlsBase<UserBaseInfoControl>.Instance.getCurrentTheme() + 1)), Vector3.zero, Quaternion.identity);
+        gameObject.SetActive(true);
+        gameObject.transform.SetParent(m_Icon.transform, false);
+        gameObject.transform.localScale = new Vector3(1, 1, 1);
+    }
+
+    // Update is called once per frame
+    void Update()
+    {
+
+    }
+
+    public void StartClick()
+    {
+        // The theme is now unlocked, so ClickThem opens it instead of asking for keys.
+        HallViews.Instance.ClickThem(ControlsBase<UserBaseInfoControl>.Instance.getLockChooseTheme());
+    }
+
+}
