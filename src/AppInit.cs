@@ -37,6 +37,7 @@ public class AppInit : MonoBehaviour
         Application.targetFrameRate = 70;
         Util.Singleton<TimeTaskManager>.Instance.start();
         ControlsBase<UserBaseInfoControl>.Instance.Init();
+        ControlsBase<EventControl>.Instance.Init();
         InitData();
         Util.Singleton<ConfigDataManager>.Instance.Init();
         Util.Singleton<FileDataManager>.Instance.Init();

@@ -72,7 +72,7 @@ public class FishConfig:IComparable<FishConfig>
             m_fishBornList[i].m_refreshTimeDwon = i < refreshTimeDwons.Length ? int.Parse(refreshTimeDwons[i]) : 0;
             m_fishBornList[i].m_refreshTimeTop = i < refreshTimeTops.Length ? int.Parse(refreshTimeTops[i]) : 0;
             m_fishBornList[i].m_oneRefreshTimeDwon = i < oneRefreshTimeDwons.Length ? int.Parse(oneRefreshTimeDwons[i]) : 0;
-            m_fishBornList[i].m_oneRefreshTimeTop = i < oneRefreshTimeDwons.Length ? int.Parse(oneRefreshTimeDwons[i]) : 0;
+            m_fishBornList[i].m_oneRefreshTimeTop = i < oneRefreshTimeTops.Length ? int.Parse(oneRefreshTimeTops[i]) : 0;
         }
         // A blank DropID means no drops. The count is set to 0 and a one-element array is stored,
         // so m_fishDropConfig is never null.
@@ -241,7 +241,7 @@ public struct FishData
             m_fishBornList[i].m_refreshTimeDwon = i < refreshTimeDwons.Length ? int.Parse(refreshTimeDwons[i]) : 0;
             m_fishBornList[i].m_refreshTimeTop = i < refreshTimeTops.Length ? int.Parse(refreshTimeTops[i]) : 0;
             m_fishBornList[i].m_oneRefreshTimeDwon = i < oneRefreshTimeDwons.Length ? int.Parse(oneRefreshTimeDwons[i]) : 0;
-            m_fishBornList[i].m_oneRefreshTimeTop = i < oneRefreshTimeDwons.Length ? int.Parse(oneRefreshTimeDwons[i]) : 0;
+            m_fishBornList[i].m_oneRefreshTimeTop = i < oneRefreshTimeTops.Length ? int.Parse(oneRefreshTimeTops[i]) : 0;
         }
         // Drops are read the same way as in FishConfig. A blank DropID gives count 0 and a
         // one-element placeholder array.

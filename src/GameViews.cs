@@ -150,6 +150,7 @@ public class GameViews : MonoBehaviour
 		ReadyGo ();
 		CreateGamePrefab (ControlsBase<UserBaseInfoControl>.Instance.getCurrentTheme(),m_GameModleType,ControlsBase<UserBaseInfoControl>.Instance.getCurrentLevel ());
 		RefreshPropNum ();
+		StartCoroutine (NoFindOut ());
 	}
 
 

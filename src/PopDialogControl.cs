@@ -503,7 +503,7 @@ public class PopDialogControl : ControlsBase<PopDialogControl>
         {
             // The prefab loads through a callback, so the canvas found now is the parent used when
             // loading finishes.
-            PrefabLoader.LoadPrefab(path, delegate(UnityEngine.Object obj, System.Object data)
+            LoadManager.LoadPrefab(path, delegate(UnityEngine.Object obj, System.Object data)
             {
                 GameObject go = GameObject.Instantiate(obj) as GameObject;
 

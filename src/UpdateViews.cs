@@ -47,7 +47,7 @@ public class UpdateViews : ViewBase<UpdateViews> {
         }
         m_Label_Jind.text = "Loading...";
         m_Label_Progress.text = string.Empty;
-        Util.Singleton<Util.TimeTaskManager>.Instance.start();
+        Util.Singleton<TimeTaskManager>.Instance.start();
 
         LoadPool();
 
@@ -231,7 +231,7 @@ public class UpdateViews : ViewBase<UpdateViews> {
                         ControlsBase<UserBaseInfoControl>.Instance.setLikeInfo(listInfo);
                         // Fresh goods data is saved, while the failure paths read the previously
                         // saved copy instead.
-                        Util.Singleton<Util.SaveDataManager>.Instance.SaveGoodData();
+                        Util.Singleton<SaveDataManager>.Instance.SaveGoodData();
                     }
                     // Invoke looks methods up by name, so renaming DoLogin or ReConnectLogin
                     // silently breaks these calls.
@@ -241,7 +241,7 @@ public class UpdateViews : ViewBase<UpdateViews> {
             }
             catch(Exception)
             {
-                Util.Singleton<Util.SaveDataManager>.Instance.ReadGoodData();
+                Util.Singleton<SaveDataManager>.Instance.ReadGoodData();
                 MyDebug.LogError("error:::" + response.DataAsText);
                 this.Invoke("DoLogin", 0f);
                 throw;
@@ -249,7 +249,7 @@ public class UpdateViews : ViewBase<UpdateViews> {
         }
         else
         {
-            Util.Singleton<Util.SaveDataManager>.Instance.ReadGoodData();
+            Util.Singleton<SaveDataManager>.Instance.ReadGoodData();
             this.Invoke("DoLogin", 0f);
         }
 
@@ -261,7 +261,7 @@ public class UpdateViews : ViewBase<UpdateViews> {
     /// </summary>
     public void ToLogin()
     {
-        Util.Singleton<Util.UpdateManager>.Instance.CheckRes();
+        Util.Singleton<UpdateManager>.Instance.CheckRes();
         if (Application.internetReachability != NetworkReachability.NotReachable)
         {
             HttpLogin();
@@ -269,7 +269,7 @@ public class UpdateViews : ViewBase<UpdateViews> {
         }
         else
         {
-            Util.Singleton<Util.SaveDataManager>.Instance.ReadGoodData();
+            Util.Singleton<SaveDataManager>.Instance.ReadGoodData();
             this.Invoke("DoLogin", 0f);
         }
     }
@@ -291,7 +291,7 @@ public class UpdateViews : ViewBase<UpdateViews> {
         }
         else if (m_LoginConnectTime == 2)
         {
-            Util.Singleton<Util.SaveDataManager>.Instance.ReadGoodData();
+            Util.Singleton<SaveDataManager>.Instance.ReadGoodData();
             this.Invoke("DoLogin", 0f);
         }
     }
@@ -299,7 +299,7 @@ public class UpdateViews : ViewBase<UpdateViews> {
 
     IEnumerator loadScene()
     {
-        async = Util.Singleton<Util.SceneManager>.Instance.LoadSceneAsync("SeekHall");
+        async = Util.Singleton<SceneManager>.Instance.LoadSceneAsync("SeekHall");
         yield return async;
 
     }
@@ -325,8 +325,8 @@ public class UpdateViews : ViewBase<UpdateViews> {
             Util.Singleton<SaveDataManager>.Instance.ReadGamePlayTime();
 
             // Volumes default to 1 when no value has been stored.
-            GameSet.m_gameMusicVolume = Util.Singleton<Util.LocalDataManager>.Instance.getFloatValue(LocalDataDefine.LOCAL_KEY_MUSIC, 1f);
-            GameSet.m_toggleMusicEffect = Util.Singleton<Util.LocalDataManager>.Instance.getFloatValue(LocalDataDefine.LOCAL_KEY_EFFECT, 1f);
+            GameSet.m_gameMusicVolume = Util.Singleton<LocalDataManager>.Instance.getFloatValue(LocalDataDefine.LOCAL_KEY_MUSIC, 1f);
+            GameSet.m_toggleMusicEffect = Util.Singleton<LocalDataManager>.Instance.getFloatValue(LocalDataDefine.LOCAL_KEY_EFFECT, 1f);
         }
         );
 
@@ -355,7 +355,7 @@ public class UpdateViews : ViewBase<UpdateViews> {
                     Util.LoadAssetBundleManager.Instance.DownLoadAssets2LocalWithDependencies(url, "AssetbundlesIOS", string.Empty, targetPath, new dlg_OnAssetBundleDownLoadOver(
                         delegate () {
                                 ToLogin();
-                                Util.Singleton<Util.UpdateManager>.Instance.CheckRes();
+                                Util.Singleton<UpdateManager>.Instance.CheckRes();
                                 AppInit.SaveData();
                             }));
                 }
@@ -371,7 +371,7 @@ public class UpdateViews : ViewBase<UpdateViews> {
                     Util.LoadAssetBundleManager.Instance.DownLoadAssets2LocalWithDependencies(url, "AssetbundlesAndroid", string.Empty, targetPath, new dlg_OnAssetBundleDownLoadOver(
                         delegate () {
                                 ToLogin();
-                                Util.Singleton<Util.UpdateManager>.Instance.CheckRes();
+                                Util.Singleton<UpdateManager>.Instance.CheckRes();
                                 AppInit.SaveData();
                             }));
                 }
@@ -385,7 +385,7 @@ public class UpdateViews : ViewBase<UpdateViews> {
                 Util.LoadAssetBundleManager.Instance.DownLoadAssets2LocalWithDependencies(url, "AssetbundlesWindow", string.Empty, targetPath, new dlg_OnAssetBundleDownLoadOver(
                     delegate () {
                             ToLogin();
-                            Util.Singleton<Util.UpdateManager>.Instance.CheckRes();
+                            Util.Singleton<UpdateManager>.Instance.CheckRes();
                             AppInit.SaveData();
                         }));
             }

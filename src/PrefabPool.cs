@@ -1,0 +1,6 @@
+/// <summary>
+/// The pool of instances that a PoolTable row describes.
+/// </summary>
+public class PrefabPool
+{
+}

@@ -1,0 +1,10 @@
+// Stand-in for the Simple Android Notifications package: the small icons a notification can show.
+namespace Assets.SimpleAndroidNotifications
+{
+    public enum NotificationIcon
+    {
+        Bell,
+        Clock,
+        Message
+    }
+}
