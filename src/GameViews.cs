@@ -299,6 +299,7 @@ public class GameViews : MonoBehaviour
 		t_go.transform.SetParent (m_GamePrefabParent.transform, false);
 		t_go.transform.localScale = Vector3.one;
 		t_go.transform.localPosition = new Vector3 (0,86,0);
+		m_GamePrefab = t_go;
 	}
 	/// <summary>
 	/// 获取模式文本
