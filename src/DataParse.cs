@@ -894,10 +894,8 @@ public class DataParse
                             num5 = num3 % num4;
                             if (num5 != 0)
                             {
-                                // This pre-padding multiplies by arrayLengthByAttribute while it
-                                // is still 0, so in effect it adds nothing; the alignment comes
-                                // from the shared step further down.
-                                num3 += (num4 - num5) * arrayLengthByAttribute;
+                                // The array starts aligned, as StructToBytes writes it.
+                                num3 += num4 - num5;
                             }
                             arrayLengthByAttribute = DataParse.GetArrayLengthByAttribute(fieldInfo);
                             num2 = arrayLengthByAttribute * DataParse.GetStructLength(elementType);
