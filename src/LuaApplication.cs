@@ -108,7 +108,7 @@ public class LuaApplication : MonoBehaviour {
             yield break;
         }
 
-        AssetBundle ab = AssetBundle.LoadFromFile("");
+        AssetBundle ab = AssetBundle.LoadFromFile(filePath);
         GameObject gameObject = ab.LoadAsset<GameObject>(resName);
 
         // Add throws on a duplicate key; the check above stops a repeat name from getting this

@@ -2,7 +2,8 @@
 // path; else a text file under the game's Resources folder whose path without its last extension is the
 // asked path, as a TextAsset; else a blank placeholder of the asked type, a GameObject for an untyped load),
 // TextAsset, Sprite, Texture2D, AudioClip, AssetBundle (Unity's bundle format is the engine's own: a
-// stand-in bundle is a plain file whose lines name its assets, which load like Resources), and WWW, which
+// stand-in bundle is a plain file whose lines name its assets; only those load from it, like Resources; a
+// missing file gives no bundle), and WWW, which
 // really reads file:// and http:// URLs (a URL without a scheme is a file path).
 using System;
 using System.IO;
@@ -159,7 +160,7 @@ namespace UnityEngine
 
         public static AssetBundle LoadFromFile(string path)
         {
-            return new AssetBundle(File.Exists(path) ? File.ReadAllBytes(path) : new byte[0]);
+            return File.Exists(path) ? new AssetBundle(File.ReadAllBytes(path)) : null;
         }
 
         public string[] GetAllAssetNames()
@@ -175,7 +176,7 @@ namespace UnityEngine
                 manifest.name = name;
                 return manifest;
             }
-            return Resources.Load(name, type);
+            return Array.Exists(m_Names, n => string.Equals(n, name, StringComparison.OrdinalIgnoreCase)) ? Resources.Load(name, type) : null;
         }
 
         public T LoadAsset<T>(string name) where T : Object
