@@ -38,7 +38,8 @@ namespace BestHTTP
 
         public HTTPRequest Send()
         {
-            Task.Run(SendAsync);
+            int game = UnityEngine.Host.Generation;
+            Task.Run(() => SendAsync(game));
             return this;
         }
 
@@ -54,7 +55,7 @@ namespace BestHTTP
             return client;
         }
 
-        private async Task SendAsync()
+        private async Task SendAsync(int game)
         {
             HTTPResponse response = null;
             try
@@ -78,7 +79,7 @@ namespace BestHTTP
                 {
                     callback(this, finished);
                 }
-            });
+            }, game);
         }
 
         private HttpRequestMessage BuildMessage()

@@ -92,10 +92,21 @@ namespace UnityEngine
             return go;
         }
 
+        /// <summary>The run of the game now going; Reset starts a new one.</summary>
+        public static int Generation
+        {
+            get { return s_Generation; }
+        }
+
         /// <summary>Runs action on the game thread during a later frame; safe from any thread.</summary>
         public static void Enqueue(Action action)
         {
-            int generation = s_Generation;
+            Enqueue(action, s_Generation);
+        }
+
+        /// <summary>As Enqueue, dropped unless the game is still in the run given (a reply to a game that has ended).</summary>
+        public static void Enqueue(Action action, int generation)
+        {
             s_Queue.Enqueue(() =>
             {
                 if (generation == s_Generation)
