@@ -38,7 +38,8 @@ namespace BestHTTP
 
         public HTTPRequest Send()
         {
-            Task.Run(SendAsync);
+            int generation = UnityEngine.Host.Generation;
+            Task.Run(() => SendAsync(generation));
             return this;
         }
 
@@ -54,7 +55,7 @@ namespace BestHTTP
             return client;
         }
 
-        private async Task SendAsync()
+        private async Task SendAsync(int generation)
         {
             HTTPResponse response = null;
             try
@@ -78,7 +79,7 @@ namespace BestHTTP
                 {
                     callback(this, finished);
                 }
-            });
+            }, generation);
         }
 
         private HttpRequestMessage BuildMessage()

@@ -95,7 +95,18 @@ namespace UnityEngine
         /// <summary>Runs action on the game thread during a later frame; safe from any thread.</summary>
         public static void Enqueue(Action action)
         {
-            int generation = s_Generation;
+            Enqueue(action, s_Generation);
+        }
+
+        /// <summary>The running game; work begun in one (a request in flight) is dropped once it has ended.</summary>
+        internal static int Generation
+        {
+            get { return s_Generation; }
+        }
+
+        /// <summary>Runs action during a later frame only if the game that began the work (generation) still runs.</summary>
+        internal static void Enqueue(Action action, int generation)
+        {
             s_Queue.Enqueue(() =>
             {
                 if (generation == s_Generation)
