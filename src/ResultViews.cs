@@ -212,11 +212,11 @@ using system;
         List<GamePlayTime> box = ControlsBase<UserBaseInfoControl>.Instance.getGamePlayTimes().Where(a => a.theme.Equals(theme) && a.model.Equals(modle) && a.level.Equals(level)).ToList();
         if (box.Count > 0) {
             // Key reward by how many times this level's box was opened: 10 the first time, then 4,
-            // 3, 2, 1; a sixth open would index past the array.
+            // 3, 2, and 1 from the fifth on.
             int[] Keys = {
                     10, 4, 3, 2, 1
                 };
-            GA.Bonus("key", Keys[box[0].time], 1, GA.BonusSource.宝箱钥匙奖励);
+            GA.Bonus("key", Keys[Math.Min(box[0].time, Keys.Length - 1)], 1, GA.BonusSource.宝箱钥匙奖励);
             ControlsBase<SDKShowAds>.Instance.isShowAds(4);
             // Counts this opening and is saved below, so the next box for the same level gives the
             // next smaller reward.

@@ -98,13 +98,7 @@ namespace UnityEngine
             get { return s_Generation; }
         }
 
-        /// <summary>Runs action on the game thread during a later frame; safe from any thread.</summary>
-        public static void Enqueue(Action action)
-        {
-            Enqueue(action, s_Generation);
-        }
-
-        /// <summary>As Enqueue, dropped unless the game is still in the run given (a reply to a game that has ended).</summary>
+        /// <summary>Runs action on the game thread during a later frame, unless the run given (Generation when the work began) has ended; safe from any thread.</summary>
         public static void Enqueue(Action action, int generation)
         {
             s_Queue.Enqueue(() =>

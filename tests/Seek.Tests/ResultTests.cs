@@ -222,7 +222,7 @@ public class ResultTests : SeekGameTest
         Assert.False(result.m_GuildBox.transform.Find("box/Jiang_Box_Ani").gameObject.activeSelf);
 
         List<string> keys = new List<string>();
-        for (int i = 0; i < 5; i++)
+        for (int i = 0; i < 6; i++)
         {
             if (i == 4)
             {
@@ -241,17 +241,17 @@ public class ResultTests : SeekGameTest
             Host.Step();
             BoxTipViews tip = SecondUI.GetComponentsInChildren<BoxTipViews>().Last();
             keys.Add(tip.m_KeyNum.text);
-            Assert.Equal(i == 4, tip.m_ChineseEffect.activeSelf);
-            Assert.Equal(i != 4, tip.m_EnglishEffect.activeSelf);
+            Assert.Equal(i >= 4, tip.m_ChineseEffect.activeSelf);
+            Assert.Equal(i < 4, tip.m_EnglishEffect.activeSelf);
         }
-        Assert.Equal(new[] { "x10", "x4", "x3", "x2", "x1" }, keys);
-        Assert.Equal(20, User.getKeyPropNum());
-        Assert.Equal(5, SecondUI.GetComponentsInChildren<BoxTipViews>().Length);
+        Assert.Equal(new[] { "x10", "x4", "x3", "x2", "x1", "x1" }, keys);
+        Assert.Equal(21, User.getKeyPropNum());
+        Assert.Equal(6, SecondUI.GetComponentsInChildren<BoxTipViews>().Length);
         Assert.All(Host.Errors, e => Assert.Equal("Error: 1", e));
         Relaunch();
         Boot();
-        Assert.Equal(5, User.getGamePlayTimes()[0].time);
+        Assert.Equal(6, User.getGamePlayTimes()[0].time);
         Assert.False(Util.Singleton<LocalDataManager>.Instance.getBoolValue(LocalDataDefine.LOCAL_BOXGUILD, true));
-        Assert.Equal(20, User.getKeyPropNum());
+        Assert.Equal(21, User.getKeyPropNum());
     }
 }
