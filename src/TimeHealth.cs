@@ -85,9 +85,9 @@ public class TimeHealth : MonoBehaviour
             }
             long m_sup = m_second - m_localSecond;
             MyDebug.Log("m_sup:" + m_sup);
-            // Integer division truncates toward zero, so m_sup between -299 and -1 still passes.
-            // Only 300 or more seconds negative takes the else branch.
-            if ((m_sup / m_time) >= 0)
+            // A negative gap (the server behind the saved start) credits nothing and only moves the
+            // start.
+            if (m_sup >= 0)
             {
                 // Seconds left over after filling to the cap. If it is 0 or more, the cap is
                 // reached.

@@ -2,9 +2,9 @@
 // path; else a text file under the game's Resources folder whose path without its last extension is the
 // asked path, as a TextAsset; else a blank placeholder of the asked type, a GameObject for an untyped load),
 // TextAsset, Sprite, Texture2D, AudioClip, AssetBundle (Unity's bundle format is the engine's own: a
-// stand-in bundle is a plain file whose lines name its assets; only those load from it, like Resources; a
-// missing file gives no bundle), and WWW, which
-// really reads file:// and http:// URLs (a URL without a scheme is a file path).
+// stand-in bundle is a plain file whose lines name its assets; only those load from it, like Resources;
+// a missing file gives no bundle), and WWW, which really reads file:// and http:// URLs (a URL without a
+// scheme is a file path).
 using System;
 using System.IO;
 using System.Text;

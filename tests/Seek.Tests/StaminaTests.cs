@@ -159,12 +159,12 @@ public class StaminaTests : RoundSceneTest
         Assert.Equal(29, User.getHealthNum());
         Assert.Equal((Start + 9000).ToString(), Saved(LocalDataDefine.LOCAL_KEY_TIME));
 
-        now = Start + 8700;
+        now = Start + 8880;
         Spend(14);
         Compared(3);
         Host.Step();
         Assert.Equal(15, User.getHealthNum());
-        Assert.Equal((Start + 8700).ToString(), Saved(LocalDataDefine.LOCAL_KEY_TIME));
+        Assert.Equal((Start + 8880).ToString(), Saved(LocalDataDefine.LOCAL_KEY_TIME));
         Assert.Equal("", stamina.GetComponent<Text>().text);
         AssertNoErrors();
     }
