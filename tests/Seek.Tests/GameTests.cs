@@ -248,7 +248,7 @@ public class GameTests : SeekGameTest
         Host.Run(7f);
         Tap("TuOne", 0);
         Host.Run(13.5f);
-        Assert.Single(Game.m_GamePrefabParent.transform.Cast<Transform>().Where(t => t.name == "FindTip(Clone)"));
+        Assert.Single(Game.m_GamePrefabParent.transform.Cast<Transform>(), t => t.name == "FindTip(Clone)");
         Host.Run(1f);
         Assert.Equal(2, Game.m_GamePrefabParent.transform.Cast<Transform>().Count(t => t.name == "FindTip(Clone)"));
         AssertNoErrors();
