@@ -71,11 +71,6 @@ namespace UnityEngine
             }
             return m_Data.Length > 0;
         }
-
-        public byte[] EncodeToPNG()
-        {
-            return m_Data;
-        }
     }
 
     public class Sprite : Object
@@ -101,11 +96,6 @@ namespace UnityEngine
         public static Object Load(string path)
         {
             return Load(path, typeof(Object));
-        }
-
-        public static T Load<T>(string path) where T : Object
-        {
-            return (T)Load(path, typeof(T));
         }
 
         public static Object Load(string path, Type systemTypeInstance)
@@ -249,11 +239,6 @@ namespace UnityEngine
             m_IsDone = true;
         }
 
-        public string url
-        {
-            get { return m_Url; }
-        }
-
         public bool isDone
         {
             get { return m_IsDone; }
@@ -262,11 +247,6 @@ namespace UnityEngine
         public override bool keepWaiting
         {
             get { return !m_IsDone; }
-        }
-
-        public float progress
-        {
-            get { return m_IsDone ? 1f : 0f; }
         }
 
         public string error

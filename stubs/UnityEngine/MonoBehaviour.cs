@@ -40,11 +40,6 @@ namespace UnityEngine
             return found;
         }
 
-        public static void print(object message)
-        {
-            Debug.Log(message);
-        }
-
         // ---- Invoke ----
 
         public void Invoke(string methodName, float time)
@@ -73,16 +68,6 @@ namespace UnityEngine
             Host.Timers.RemoveAll(t => t.Owner == this);
         }
 
-        public void CancelInvoke(string methodName)
-        {
-            Host.Timers.RemoveAll(t => t.Owner == this && t.Method == methodName);
-        }
-
-        public bool IsInvoking(string methodName)
-        {
-            return Host.Timers.Exists(t => t.Owner == this && t.Method == methodName);
-        }
-
         // ---- Coroutines ----
 
         public Coroutine StartCoroutine(IEnumerator routine)
@@ -96,25 +81,6 @@ namespace UnityEngine
             Host.Coroutines.Add(c);
             c.Step();
             return c;
-        }
-
-        public void StopCoroutine(Coroutine routine)
-        {
-            if (routine != null)
-            {
-                routine.Stop();
-            }
-        }
-
-        public void StopCoroutine(IEnumerator routine)
-        {
-            foreach (Coroutine c in Host.Coroutines.ToArray())
-            {
-                if (c.m_Routine == routine)
-                {
-                    c.Stop();
-                }
-            }
         }
 
         public void StopAllCoroutines()
@@ -271,12 +237,5 @@ namespace UnityEngine
         {
             get { return m_IsDone; }
         }
-
-        public float progress
-        {
-            get { return m_IsDone ? 1f : 0.9f; }
-        }
-
-        public bool allowSceneActivation { get; set; }
     }
 }

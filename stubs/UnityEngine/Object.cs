@@ -5,7 +5,6 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.Reflection;
-using DG.Tweening;
 
 namespace UnityEngine
 {
@@ -89,24 +88,6 @@ namespace UnityEngine
             }
             obj.m_DestroyPending = true;
             Host.PendingDestroy.Add(obj);
-        }
-
-        public static void Destroy(Object obj, float t)
-        {
-            if (t <= 0)
-            {
-                Destroy(obj);
-                return;
-            }
-            DOTween.Sequence().AppendInterval(t).AppendCallback(() => Destroy(obj));
-        }
-
-        public static void DestroyImmediate(Object obj)
-        {
-            if (!IsNull(obj))
-            {
-                obj.DestroyNow();
-            }
         }
 
         internal virtual void DestroyNow()

@@ -52,7 +52,6 @@ namespace UnityEngine
     {
         None = 0,
         Escape = 27,
-        Space = 32,
         Home = 278
     }
 
@@ -82,11 +81,6 @@ namespace UnityEngine
         public static void Log(object message)
         {
             Host.Log("Log", message == null ? "Null" : message.ToString());
-        }
-
-        public static void LogWarning(object message)
-        {
-            Host.Log("Warning", message == null ? "Null" : message.ToString());
         }
 
         public static void LogError(object message)
@@ -194,11 +188,6 @@ namespace UnityEngine
         public static Touch[] touches
         {
             get { return Host.Touches.ToArray(); }
-        }
-
-        public static Touch GetTouch(int index)
-        {
-            return Host.Touches[index];
         }
 
         public static bool GetKeyDown(KeyCode key)
