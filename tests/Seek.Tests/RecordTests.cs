@@ -28,11 +28,13 @@ public struct RecAll
 [StructLayout(LayoutKind.Sequential, Pack = 4)]
 public struct RecTail { public byte A; [MyType(2)] public RecInner[] Items; public byte B; }
 
+// The empty trailing array (no bytes on the wire) makes the runtime lay these out by its own rules, so reflection
+// reads no misaligned int, which is a bus error on arm64.
 [StructLayout(LayoutKind.Sequential, Pack = 1)]
-public struct RecPack1 { public byte A; public int B; }
+public struct RecPack1 { public byte A; public int B; public byte[] Tail; }
 
 [StructLayout(LayoutKind.Sequential, Pack = 2)]
-public struct RecPack2 { public byte A; public int B; public byte C; }
+public struct RecPack2 { public byte A; public int B; public byte C; public byte[] Tail; }
 
 [StructLayout(LayoutKind.Sequential, Pack = 8)]
 public struct RecPack8 { public byte A; public long B; public int C; }
@@ -84,9 +86,9 @@ public class RecordTests : GameTest
     [Fact]
     public void FieldsAlignToTheSmallerOfPackAndTheirSizeAndRecordsRoundUpToPack()
     {
-        byte[] p1 = DataParse.StructToBytes(new RecPack1 { A = 1, B = 2 });
+        byte[] p1 = DataParse.StructToBytes(new RecPack1 { A = 1, B = 2, Tail = new byte[0] });
         Assert.Equal(new byte[] { 1, 2, 0, 0, 0 }, p1);
-        byte[] p2 = DataParse.StructToBytes(new RecPack2 { A = 1, B = 2, C = 3 });
+        byte[] p2 = DataParse.StructToBytes(new RecPack2 { A = 1, B = 2, C = 3, Tail = new byte[0] });
         Assert.Equal(new byte[] { 1, 0, 2, 0, 0, 0, 3, 0 }, p2);
         byte[] p8 = DataParse.StructToBytes(new RecPack8 { A = 1, B = 2, C = 3 });
         Assert.Equal(24, p8.Length);
