@@ -173,6 +173,7 @@ public class AppInit : MonoBehaviour
         DG.Tweening.DOTween.Sequence().AppendInterval(0).AppendCallback(()=>
         {
             Util.Singleton<SaveDataManager>.Instance.ReadPoropData();
+            Util.Singleton<SaveDataManager>.Instance.ReadGoodData();
             Util.Singleton<SaveDataManager>.Instance.ReadAdTimeData();
             Util.Singleton<SaveDataManager>.Instance.ReadGameProgress();
             Util.Singleton<SaveDataManager>.Instance.ReadLastPlayRecord();

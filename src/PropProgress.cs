@@ -8,13 +8,13 @@ using DarkTonic.MasterAudio;
 
 
 /// <summary>
-/// Fills this Image to show current stock of one item against a fixed cap. Example: 15 health with
-/// cap 30 gives a fill of 0.5.
+/// Fills this Image to show current stock of one item against a fixed cap. Example: 10 health with
+/// cap 20 gives a fill of 0.5.
 /// </summary>
 public class PropProgress : MonoBehaviour {
     public int m_PropType = 1;//1.血 2.鞋 3.冰冻
 
-    private int m_HealthUp = 30;
+    private int m_HealthUp = LocalDataDefine.LOCAL_KEY_HEALTH_UP;
     private int m_FindUp = 20;
     private int m_IceUp = 20;
 

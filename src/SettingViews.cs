@@ -51,7 +51,8 @@ public class SettingViews : MonoBehaviour
             m_Sound.isOn = true;
         }
 
-        m_Shake.isOn = Util.Singleton<LocalDataManager>.Instance.getBoolValue(LocalDataDefine.LOCAL_KEY_SHAKE, false);
+        GameSet.m_gameShakeState = Util.Singleton<LocalDataManager>.Instance.getBoolValue(LocalDataDefine.LOCAL_KEY_SHAKE, false);
+        m_Shake.isOn = GameSet.m_gameShakeState;
 
         // Listeners are attached after the stored states are set, so loading does not save the
         // values again or trigger a vibration.

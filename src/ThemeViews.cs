@@ -109,6 +109,11 @@ public class ThemeViews : MonoBehaviour
         m_Introduce.Find("Title").GetComponent<Text>().text = ControlsBase<UserBaseInfoControl>.Instance.getLanguageStr(ControlsBase<UserBaseInfoControl>.Instance.getInfoData()[ControlsBase<UserBaseInfoControl>.Instance.getCurrentTheme()].nameid);
         m_Introduce.Find("IntroduceContent").GetComponent<Text>().text = ControlsBase<UserBaseInfoControl>.Instance.getLanguageStr(ControlsBase<UserBaseInfoControl>.Instance.getInfoData()[ControlsBase<UserBaseInfoControl>.Instance.getCurrentTheme()].contextid);
         m_Introduce.Find("author").GetComponent<Text>().text = ControlsBase<UserBaseInfoControl>.Instance.getLanguageStr(ControlsBase<UserBaseInfoControl>.Instance.getInfoData()[ControlsBase<UserBaseInfoControl>.Instance.getCurrentTheme()].authorId);
+        // The opened theme's like count and thumb, status 0 grey, as OnRequestFinished shows them.
+        GoodDefine like = ControlsBase<UserBaseInfoControl>.Instance.getLikeInfo()[ControlsBase<UserBaseInfoControl>.Instance.getCurrentTheme()];
+        m_Introduce.Find("Text").GetComponent<Text>().text = like.num.ToString();
+        m_Introduce.Find("muzhihui").gameObject.SetActive(like.status == 0);
+        m_Introduce.Find("muzhihong").gameObject.SetActive(like.status != 0);
        
     }
     //送赞包

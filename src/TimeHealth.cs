@@ -98,6 +98,9 @@ public class TimeHealth : MonoBehaviour
                     ControlsBase<UserBaseInfoControl>.Instance.setHealthNum(LocalDataDefine.LOCAL_KEY_HEALTH_UP);
                     m_HealthText.GetComponent<Text>().text = ControlsBase<UserBaseInfoControl>.Instance.getHealthNum().ToString();
                     ControlsBase<HealthTimeControl>.Instance.setStartTime(m_second);
+                    // Full health ends a running interval: Update clears its countdown and adds nothing.
+                    timeSpend = -1;
+                    m_timeIsReduce = false;
                     MyDebug.Log("我设置啦啊");
                 }
                 else

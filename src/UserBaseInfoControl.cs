@@ -73,9 +73,9 @@ public class UserBaseInfoControl : ControlsBase<UserBaseInfoControl>
         Util.Singleton<SaveDataManager>.Instance.SavePropData();
         if(num < 0)
         {
-            // A spend that leaves exactly 29 sends CheckData(3); every other spend sends
+            // A spend that leaves one below the cap sends CheckData(3); every other spend sends
             // CheckData(1).
-            if (m_UserBase.HealthNum == 29)
+            if (m_UserBase.HealthNum == LocalDataDefine.LOCAL_KEY_HEALTH_UP - 1)
             {
                 TimeHealth.Instance.CheckData(3);
             }

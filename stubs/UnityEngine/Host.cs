@@ -177,6 +177,26 @@ namespace UnityEngine
             FlushDestroys();
         }
 
+        /// <summary>The app goes to the background (true) or comes back (false): running behaviours get OnApplicationPause.</summary>
+        public static void Pause(bool paused)
+        {
+            foreach (MonoBehaviour b in Behaviours.ToArray())
+            {
+                System.Reflection.MethodInfo mi = b.GetType().GetMethod("OnApplicationPause", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic, null, new[] { typeof(bool) }, null);
+                if (mi != null && b.IsRunning)
+                {
+                    try
+                    {
+                        mi.Invoke(b, new object[] { paused });
+                    }
+                    catch (System.Reflection.TargetInvocationException e)
+                    {
+                        Debug.LogException(e.InnerException);
+                    }
+                }
+            }
+        }
+
         /// <summary>Runs frames of deltaTime until seconds of game time have passed.</summary>
         public static void Run(float seconds, float deltaTime = 1f / 60f)
         {

@@ -85,6 +85,7 @@ public class SettingsTests : RoundSceneTest
 
         Assert.Equal(new[] { true, false, true, false }, States(settings));
         Assert.False(GameSet.m_gameTipState);
+        Assert.True(GameSet.m_gameShakeState);
         Assert.Equal(0, Host.Vibrations);
         AssertNoErrors();
     }

@@ -141,6 +141,7 @@ public class StaminaTests : RoundSceneTest
         long now = Start + 1500;
         Server.Clock = () => now;
         TimeHealth stamina = Stamina();
+        Text countdown = stamina.GetComponent<Text>();
         Host.Step();
 
         Spend(5);
@@ -148,24 +149,34 @@ public class StaminaTests : RoundSceneTest
         Host.Step();
         Assert.Equal(20, User.getHealthNum());
         Assert.Equal((Start + 1500).ToString(), Saved(LocalDataDefine.LOCAL_KEY_TIME));
-        Assert.Equal("", stamina.GetComponent<Text>().text);
+        Assert.Equal("", countdown.text);
 
-        // From 30, spending to 29 stores the server time as the start, then compares at 29: above the cap, nothing.
-        User.AddHealth(10);
+        now = Start + 1380;
+        Spend(4);
+        Compared(2);
+        Host.Step();
+        Assert.Equal(16, User.getHealthNum());
+        Assert.Equal((Start + 1380).ToString(), Saved(LocalDataDefine.LOCAL_KEY_TIME));
+        Assert.Equal("", countdown.text);
+
+        // Full for two hours, one spend: the server time becomes the start, so 19 and a new interval.
+        User.AddHealth(4);
         now = Start + 9000;
         Spend(1);
-        Compared(2);
-        Assert.Equal(3, Server.Requests);
-        Assert.Equal(29, User.getHealthNum());
-        Assert.Equal((Start + 9000).ToString(), Saved(LocalDataDefine.LOCAL_KEY_TIME));
-
-        now = Start + 8880;
-        Spend(14);
         Compared(3);
         Host.Step();
-        Assert.Equal(15, User.getHealthNum());
-        Assert.Equal((Start + 8880).ToString(), Saved(LocalDataDefine.LOCAL_KEY_TIME));
-        Assert.Equal("", stamina.GetComponent<Text>().text);
+        Assert.Equal(4, Server.Requests);
+        Assert.Equal(19, User.getHealthNum());
+        Assert.Equal((Start + 9000).ToString(), Saved(LocalDataDefine.LOCAL_KEY_TIME));
+        Assert.Equal("04:59", countdown.text);
+
+        // A resume an hour later fills to the cap, which ends the running interval.
+        now = Start + 12600;
+        Host.Pause(false);
+        Compared(4);
+        Host.Run(301f, 0.5f);
+        Assert.Equal(20, User.getHealthNum());
+        Assert.Equal("", countdown.text);
         AssertNoErrors();
     }
 
@@ -226,7 +237,7 @@ public class StaminaTests : RoundSceneTest
         timer.timeSpend = 65;
         Host.Step();
 
-        Assert.Equal(20f / 30f, health.fillAmount, 4);
+        Assert.Equal(1f, health.fillAmount, 4);
         Assert.Equal(3f / 20f, ice.fillAmount, 4);
         Host.Run(2f, 0.5f);
         Assert.Equal("01:02", text.text);

@@ -144,11 +144,15 @@ public class ThemeTests : HallTest
         Assert.Equal(new[] { 0, 0 }, new[] { User.getLikeInfo()[2].status, User.getLikeInfo()[2].num });
         Theme.onClickGoode(1);
         Assert.True(Host.RunUntil(() => Theme.m_Introduce.Find("muzhihong").gameObject.activeSelf));
+
+        // Theme 4 shows its own count and thumb.
+        ListItems()[4].GetComponent<Button>().onClick.Invoke();
+        Assert.Equal("0", Theme.m_Introduce.Find("Text").GetComponent<Text>().text);
+        Assert.Equal(new[] { true, false }, Shown(Theme.m_Introduce, "muzhihui", "muzhihong"));
         AssertNoErrors();
 
         Relaunch();
         Boot();
-        Util.Singleton<SaveDataManager>.Instance.ReadGoodData();
         Assert.Equal(new[] { 1, 1 }, new[] { User.getLikeInfo()[2].status, User.getLikeInfo()[2].num });
     }
 
