@@ -182,17 +182,9 @@ namespace UnityEngine
         {
             foreach (MonoBehaviour b in Behaviours.ToArray())
             {
-                System.Reflection.MethodInfo mi = b.GetType().GetMethod("OnApplicationPause", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic, null, new[] { typeof(bool) }, null);
-                if (mi != null && b.IsRunning)
+                if (b.IsRunning)
                 {
-                    try
-                    {
-                        mi.Invoke(b, new object[] { paused });
-                    }
-                    catch (System.Reflection.TargetInvocationException e)
-                    {
-                        Debug.LogException(e.InnerException);
-                    }
+                    Call(b, "OnApplicationPause", paused);
                 }
             }
         }
@@ -298,16 +290,16 @@ namespace UnityEngine
         }
 
         /// <summary>Sends a message (Awake, Start, Update...) to a behaviour, private methods too; exceptions are logged as Unity does.</summary>
-        internal static object Call(MonoBehaviour target, string method)
+        internal static object Call(MonoBehaviour target, string method, params object[] args)
         {
-            System.Reflection.MethodInfo mi = MonoBehaviour.FindMethod(target.GetType(), method);
+            System.Reflection.MethodInfo mi = MonoBehaviour.FindMethod(target.GetType(), method, Type.GetTypeArray(args));
             if (mi == null)
             {
                 return null;
             }
             try
             {
-                return mi.Invoke(target, null);
+                return mi.Invoke(target, args);
             }
             catch (System.Reflection.TargetInvocationException e)
             {

@@ -20,9 +20,13 @@ namespace UnityEngine
             get { return !m_Destroyed && isActiveAndEnabled; }
         }
 
-        internal static MethodInfo FindMethod(Type type, string name)
+        internal static MethodInfo FindMethod(Type type, string name, params Type[] parameters)
         {
             string key = type.AssemblyQualifiedName + ":" + name;
+            foreach (Type p in parameters)
+            {
+                key += "," + p.FullName;
+            }
             MethodInfo found;
             if (s_Methods.TryGetValue(key, out found))
             {
@@ -30,7 +34,7 @@ namespace UnityEngine
             }
             for (Type t = type; t != null && t != typeof(MonoBehaviour); t = t.BaseType)
             {
-                found = t.GetMethod(name, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly, null, Type.EmptyTypes, null);
+                found = t.GetMethod(name, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly, null, parameters, null);
                 if (found != null)
                 {
                     break;
