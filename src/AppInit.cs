@@ -64,7 +64,8 @@ public class AppInit : MonoBehaviour
             try
             {
                 string t_txt = File.ReadAllText(t_path);
-                m_data = JsonUtility.FromJson<AppData>(t_txt);
+                // An empty file parses to null, which counts as unparsable.
+                m_data = JsonUtility.FromJson<AppData>(t_txt) ?? new AppData { fish_isfirst = true, fish_version = AppConst.app_version };
             }
             catch (System.Exception)
             {

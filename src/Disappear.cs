@@ -19,7 +19,7 @@ public class Disappear : MonoBehaviour {
         {
             tempTime += Time.deltaTime;
         }
-        if (this.GetComponent<Renderer>().material.color.a <= 1)
+        if (this.GetComponent<Renderer>().material.color.a > 0)
         {
             this.GetComponent<Renderer>().material.color = new Color(this.GetComponent<Renderer>().material.color.r, this.GetComponent<Renderer>().material.color.g, this.GetComponent<Renderer>().material.color.b, this.gameObject.GetComponent<Renderer>().material.color.a - tempTime / 50);
         }

@@ -45,14 +45,14 @@ public class HealthTimeControl : ControlsBase<HealthTimeControl>
 
     public void InitEventListener()
     {
-        EventsMgr.Instance.AttachEvent(SEEK_EVENT_TYPE.TIME_LOGIN.ToString(), TimeStart);
-        EventsMgr.Instance.AttachEvent(SEEK_EVENT_TYPE.TIME_START.ToString(), TimeLogin);
+        EventsMgr.Instance.AttachEvent(SEEK_EVENT_TYPE.TIME_LOGIN.ToString(), TimeLogin);
+        EventsMgr.Instance.AttachEvent(SEEK_EVENT_TYPE.TIME_START.ToString(), TimeStart);
     }
 
     public void RemoveEventListener()
     {
-        EventsMgr.Instance.DetachEvent(SEEK_EVENT_TYPE.TIME_LOGIN.ToString(), TimeStart);
-        EventsMgr.Instance.DetachEvent(SEEK_EVENT_TYPE.TIME_START.ToString(), TimeLogin);
+        EventsMgr.Instance.DetachEvent(SEEK_EVENT_TYPE.TIME_LOGIN.ToString(), TimeLogin);
+        EventsMgr.Instance.DetachEvent(SEEK_EVENT_TYPE.TIME_START.ToString(), TimeStart);
     }
 
     public void TimeStart(object data)
@@ -93,6 +93,11 @@ public class HealthTimeControl : ControlsBase<HealthTimeControl>
     //解析数据回包
     private void OnRequestFinished(HTTPRequest request, HTTPResponse response)
     {
+        // No reply (a failed connection) changes nothing.
+        if (response == null)
+        {
+            return;
+        }
         try
         {
             // Only replies whose cmd is 3001 are acted on; others are ignored.

@@ -144,6 +144,9 @@ public class HttpClient
 				};
 				ControlsBase<PopDialogControl>.Instance.popTipsDialog ("接收error", onBackClose, null, false);
 			}
+		} else {
+			// A failed check goes on to login, as when offline.
+			ViewBase<UpdateViews>.Instance.ToLogin ();
 		}
 	}
 }

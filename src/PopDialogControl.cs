@@ -120,31 +120,26 @@ public class PopDialogControl : ControlsBase<PopDialogControl>
             {
                 tipsDialog.SetActive(true);
                 tipsDialog.transform.SetParent(canvas.transform, false);
-                // The tip text and both buttons are set up only when func is given. Without it the
-                // dialog shows the prefab's default text, and noBtn gets no listener even if
-                // closeFunc is set.
-                if (func != null)
+                // The tip text is always set; each button gets its callback when one is given.
+                RectTransform[] rect = tipsDialog.GetComponentsInChildren<RectTransform>();
+                foreach (RectTransform g in rect)
                 {
-                    RectTransform[] rect = tipsDialog.GetComponentsInChildren<RectTransform>();
-                    foreach (RectTransform g in rect)
+                    if (g.name == "tip")
                     {
-                        if (g.name == "tip" && func != null)
+                        g.GetComponent<Text>().text = data;
+                    }
+                    if (g.name == "yesBtn" && func != null)
+                    {
+                        g.GetComponent<Button>().onClick.AddListener(delegate ()
                         {
-                            g.GetComponent<Text>().text = data;
-                        }
-                        if (g.name == "yesBtn" && func != null)
-                        {
-                            g.GetComponent<Button>().onClick.AddListener(delegate ()
-                            {
-                                func();
-                            });
-                        }
-                        if (g.name == "noBtn" && closeFunc != null)
-                        {
-                            g.GetComponent<Button>().onClick.AddListener(delegate () {
-                                closeFunc();
-                            });
-                        }
+                            func();
+                        });
+                    }
+                    if (g.name == "noBtn" && closeFunc != null)
+                    {
+                        g.GetComponent<Button>().onClick.AddListener(delegate () {
+                            closeFunc();
+                        });
                     }
                 }
             }

@@ -63,11 +63,15 @@ using system;
                 {
                     m_NextBtn.transform.Find("Text").GetComponent<Text>().text = ControlsBase<UserBaseInfoControl>.Instance.getLanguageStr(62);
                 }
-                // Next starts the following mode at level 0 and reuses the replay path, so the
-                // health check and close guard still apply.
+                // Next starts the following mode at level 0 and reuses the replay path. The mode
+                // moves on only when that path will start it (panel open, enough health), so a
+                // refused press changes nothing.
                 m_NextBtn.GetComponent<Button>().onClick.AddListener(() => {
-                    ControlsBase<UserBaseInfoControl>.Instance.setCurrentModle(ControlsBase<UserBaseInfoControl>.Instance.getCurrentModle() + 1);
-                    ControlsBase<UserBaseInfoControl>.Instance.setCurrentLevel(0);
+                    if (!isClose && ControlsBase<UserBaseInfoControl>.Instance.HealthIsEnough())
+                    {
+                        ControlsBase<UserBaseInfoControl>.Instance.setCurrentModle(ControlsBase<UserBaseInfoControl>.Instance.getCurrentModle() + 1);
+                        ControlsBase<UserBaseInfoControl>.Instance.setCurrentLevel(0);
+                    }
                     RePalyGame();
                } );
             }

@@ -531,7 +531,7 @@ public class ThemeViews : MonoBehaviour
                 HallViews.Instance.m_HallViews.GetComponent<RectTransform>().DOLocalMoveX(-180 + offsetx / 4, 0.1f);
                 HallViews.Instance.m_ThemeViews.GetComponent<RectTransform>().DOLocalMoveX(offsetx, 0.1f);
             }
-            if (Input.touches[0].phase == TouchPhase.Ended && isMoveing)
+            if ((Input.touches[0].phase == TouchPhase.Ended || Input.touches[0].phase == TouchPhase.Canceled) && isMoveing)
             {
                 m_EndedPt = Input.touches[0].position;
                 //尚未移動

@@ -28,8 +28,9 @@ public class UpdateViews : ViewBase<UpdateViews> {
     private int m_Progress_all;
 
     /// <summary>
-    /// Counts 4-second timeouts of the config request. m_IsConnect turns true on any reply, failed
-    /// or not, which stops further retries.
+    /// Counts 4-second timeouts of the config request. m_IsConnect turns true on the first reply,
+    /// failed or not, or when login starts without one; it stops further retries, and later replies
+    /// are dropped.
     /// </summary>
     private int m_LoginConnectTime;
     private bool m_IsConnect;
@@ -180,6 +181,13 @@ public class UpdateViews : ViewBase<UpdateViews> {
         {
             MyDebug.LogError(name + e.ToString());
         }
+        finally
+        {
+            if (fileStream != null)
+            {
+                fileStream.Dispose();
+            }
+        }
 
     }
     /// <summary>
@@ -210,6 +218,8 @@ public class UpdateViews : ViewBase<UpdateViews> {
     /// </summary>
     private void OnRequestFinished(HTTPRequest request, HTTPResponse response)
     {
+        if (m_IsConnect)
+            return;
         m_IsConnect = true;
         if (response != null && response.StatusCode == 200)
         {
@@ -217,7 +227,7 @@ public class UpdateViews : ViewBase<UpdateViews> {
             try
             {
                 HallViews.HttpLoginHead headInfo = JsonUtility.FromJson<HallViews.HttpLoginHead>((TextUtil.DataToData(response.DataAsText)));
-                // A reply whose cmd is not 2001 is ignored here.
+                // A reply whose cmd is not 2001 logs in from the saved likes.
                 if (headInfo.cmd == 2001)
                 {
                     ControlsBase<UserBaseInfoControl>.Instance.setRecommend(headInfo.randomtheme -1);
@@ -237,7 +247,11 @@ public class UpdateViews : ViewBase<UpdateViews> {
                     // silently breaks these calls.
                     this.Invoke("DoLogin", 0f);
                 }
-                
+                else
+                {
+                    Util.Singleton<SaveDataManager>.Instance.ReadGoodData();
+                    this.Invoke("DoLogin", 0f);
+                }
             }
             catch(Exception)
             {
@@ -291,6 +305,7 @@ public class UpdateViews : ViewBase<UpdateViews> {
         }
         else if (m_LoginConnectTime == 2)
         {
+            m_IsConnect = true;
             Util.Singleton<SaveDataManager>.Instance.ReadGoodData();
             this.Invoke("DoLogin", 0f);
         }

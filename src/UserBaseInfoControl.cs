@@ -353,9 +353,12 @@ public class UserBaseInfoControl : ControlsBase<UserBaseInfoControl>
 
     public void setLikeInfo(List<GoodDefine> likeinfo)
     {
-        // The old list is emptied before the reference is replaced. Anyone still holding it from
-        // getLikeInfo sees it empty, and passing that same list in clears it.
-        m_UserBase.LikeInfose.Clear();
+        // The old list is emptied before the reference is replaced, unless the same list is passed
+        // back in.
+        if (likeinfo != m_UserBase.LikeInfose)
+        {
+            m_UserBase.LikeInfose.Clear();
+        }
         m_UserBase.LikeInfose = likeinfo;
     }
 

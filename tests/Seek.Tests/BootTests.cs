@@ -31,5 +31,14 @@ public class BootTests : GameTest
         Assert.Equal(7, User.getLocalInfoData().Count);
         Assert.Equal(20, User.getHealthNum());
         AssertNoErrors();
+
+        File.WriteAllText(Path.Combine(Host.DataPath, "data.txt"), "");
+        Relaunch();
+        new GameObject("AppInit").AddComponent<AppInit>();
+        Host.Run(0.5f);
+
+        AssertNoErrors();
+        Assert.Equal(0, User.getKeyPropNum());
+        Assert.Contains("\"fish_isfirst\":false", File.ReadAllText(Path.Combine(Host.DataPath, "data.txt")));
     }
 }

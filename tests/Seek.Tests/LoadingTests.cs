@@ -245,11 +245,49 @@ public class LoadingTests : GameTest
         }
     }
 
-    /// <summary>A server that accepts connections and never answers.</summary>
+    [Fact]
+    public void AFailedCheckAnUnexpectedReplyAndLateRepliesEachLogInOnce()
+    {
+        using (GameServer server = Serve())
+        using (Silent silent = new Silent())
+        {
+            TcpListener closed = new TcpListener(IPAddress.Loopback, 0);
+            closed.Start();
+            AppConst.CheckUpdate_Url = "http://127.0.0.1:" + ((IPEndPoint)closed.LocalEndpoint).Port + "/client/pick";
+            closed.Stop();
+            Launch();
+            Assert.True(Host.RunUntil(() => Host.LoadedScenes.Count > 0));
+
+            Relaunch(server);
+            server.LatestVersion = "0.0";
+            Launch();
+            Assert.True(Host.RunUntil(() => Host.Logs.Any(l => l.Contains("1001Time1"))));
+            AppConst.CheckUpdate_Url = silent.Url;
+            Assert.True(Host.RunUntil(() => silent.Count == 1));
+            silent.Release("{\"cmd\":2002}");
+            Assert.True(Host.RunUntil(() => Host.LoadedScenes.Count > 0, 3f));
+
+            Relaunch(server);
+            Launch();
+            Assert.True(Host.RunUntil(() => Host.Logs.Any(l => l.Contains("1001Time1"))));
+            AppConst.CheckUpdate_Url = silent.Url;
+            Assert.True(Host.RunUntil(() => silent.Count == 2));
+            Host.Run(4.1f);
+            Assert.True(Host.RunUntil(() => silent.Count == 3));
+            silent.Release("{\"cmd\":2001,\"randomtheme\":2,\"likeInfo\":[]}");
+            System.Threading.Thread.Sleep(300);
+            Host.Run(1f);
+            Assert.Equal(new[] { "SeekHall" }, Host.LoadedScenes);
+            AssertNoErrors();
+        }
+    }
+
+    /// <summary>A server that accepts connections and answers only when released.</summary>
     sealed class Silent : IDisposable
     {
         readonly TcpListener listener = new TcpListener(IPAddress.Loopback, 0);
         readonly List<TcpClient> held = new List<TcpClient>();
+        int answered;
 
         public Silent()
         {
@@ -276,6 +314,20 @@ public class LoadingTests : GameTest
         public string Url
         {
             get { return "http://127.0.0.1:" + ((IPEndPoint)listener.LocalEndpoint).Port + "/client/pick"; }
+        }
+
+        /// <summary>Answers every connection not yet answered with status 200 and reply in the server's wire form (a JSON string).</summary>
+        public void Release(string reply)
+        {
+            byte[] body = System.Text.Encoding.UTF8.GetBytes("\"" + reply.Replace("\"", "\\\"") + "\"");
+            byte[] head = System.Text.Encoding.ASCII.GetBytes("HTTP/1.1 200 OK\r\nContent-Type: application/json\r\nConnection: close\r\nContent-Length: " + body.Length + "\r\n\r\n");
+            lock (held)
+            {
+                for (; answered < held.Count; answered++)
+                {
+                    held[answered].GetStream().Write(head.Concat(body).ToArray());
+                }
+            }
         }
 
         public int Count

@@ -35,7 +35,7 @@ public class PopupTests : GameTest
 
         Pop.popSecPageDialog("Prefab/Shop/shop");
         Pop.popTipsDialog("Sure?", () => yes++, () => no++);
-        Pop.popTipsDialog("ignored", null, () => no++);
+        Pop.popTipsDialog("No callback", null, () => no++);
         Pop.OpenSecPrefab("Prefab/Ui/Update/UpdateTip");
         Host.Step();
 
@@ -44,9 +44,10 @@ public class PopupTests : GameTest
         Assert.Equal("Sure?", dialog.Find("tip").GetComponent<Text>().text);
         Click(dialog.Find("yesBtn").gameObject);
         Click(dialog.Find("noBtn").gameObject);
-        Assert.Equal("default", m_Ui.GetChild(2).Find("tip").GetComponent<Text>().text);
+        Assert.Equal("No callback", m_Ui.GetChild(2).Find("tip").GetComponent<Text>().text);
+        Click(m_Ui.GetChild(2).Find("yesBtn").gameObject);
         Click(m_Ui.GetChild(2).Find("noBtn").gameObject);
-        Assert.Equal((1, 1), (yes, no));
+        Assert.Equal((1, 2), (yes, no));
         Assert.Equal(Vector3.one, m_Ui.GetChild(3).localScale);
 
         Pop.popSecPageDialogClose();

@@ -116,6 +116,12 @@ public class ResultTests : SeekGameTest
         Assert.Equal(1, User.getLocalInfoData()[0].color);
         Assert.Equal("Color mode", Result.m_NextBtn.transform.Find("Text").GetComponent<Text>().text);
         Assert.True(Result.m_PassParent.transform.Cast<Transform>().All(d => d.Find("complete").gameObject.activeSelf));
+        int stock = User.getHealthNum();
+        User.setHealthNum(0);
+        Result.m_NextBtn.GetComponent<Button>().onClick.Invoke();
+        Result.m_NextBtn.GetComponent<Button>().onClick.Invoke();
+        Assert.Equal(new[] { 1, 2 }, new[] { User.getCurrentModle(), User.getCurrentLevel() });
+        User.setHealthNum(stock);
         Result.m_NextBtn.GetComponent<Button>().onClick.Invoke();
         Host.Step();
         Assert.Equal("1-2-1(Clone)", Level.name);

@@ -197,6 +197,15 @@ public class StaminaTests : RoundSceneTest
         Assert.Equal(19, User.getHealthNum());
         Assert.Equal("", stamina.GetComponent<Text>().text);
         AssertNoErrors();
+
+        // Back online with the server down: the failed time request changes nothing.
+        Host.Reachability = NetworkReachability.ReachableViaLocalAreaNetwork;
+        Server.Dispose();
+        Host.Pause(false);
+        System.Threading.Thread.Sleep(300);
+        Host.Run(1f);
+        Assert.Equal(19, User.getHealthNum());
+        AssertNoErrors();
     }
 
     [Fact]

@@ -154,6 +154,10 @@ public class ThemeTests : HallTest
         Relaunch();
         Boot();
         Assert.Equal(new[] { 1, 1 }, new[] { User.getLikeInfo()[2].status, User.getLikeInfo()[2].num });
+
+        // The list handed back to its owner stays whole.
+        User.setLikeInfo(User.getLikeInfo());
+        Assert.Equal(7, User.getLikeInfo().Count);
     }
 
     [Fact]
