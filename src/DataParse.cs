@@ -74,6 +74,14 @@ public class DataParse
 								destinationArray = BitConverter.GetBytes ((long)type.GetField (fieldInfo.Name).GetValue (obj));
 								num2 = 8;
 								break;
+						case "UInt64":
+								destinationArray = BitConverter.GetBytes ((ulong)type.GetField (fieldInfo.Name).GetValue (obj));
+								num2 = 8;
+								break;
+						case "Char":
+								destinationArray = BitConverter.GetBytes ((char)type.GetField (fieldInfo.Name).GetValue (obj));
+								num2 = 2;
+								break;
 						case "Double":
 								destinationArray = BitConverter.GetBytes ((double)type.GetField (fieldInfo.Name).GetValue (obj));
 								num2 = 8;
@@ -85,7 +93,7 @@ public class DataParse
                 // An attribute length of 0 or 1 means "use the array's own length", so unsized
                 // byte arrays are written as-is. A sized field is zero-filled up to the attribute
                 // length, and a longer source overflows the destination.
-                num5 = ((num5 <= 1) ? bytes.Length : num5);
+                num5 = ((num5 <= 1) ? (bytes != null ? bytes.Length : 0) : num5);
 								destinationArray = new byte [num5];
                             if (bytes != null)
                             {
@@ -201,7 +209,7 @@ public class DataParse
             }
         default:
                 // Any type not named in the cases above falls here; a primitive type such as
-                // UInt64 or Char is logged and skipped without writing bytes or advancing the
+                // Boolean or SByte is logged and skipped without writing bytes or advancing the
                 // offset.
                 num2 = 1;
                 if (fieldType.IsPrimitive)
@@ -284,8 +292,8 @@ public class DataParse
 
 		/// <summary>
 		/// Returns the alignment of a record as the size of its first field's element: 8, 4, 2 or
-		/// 1. Byte, float, double, char and nested-record first fields all count as 1. Throws if
-		/// the type has no public fields.
+		/// 1. Byte and nested-record first fields count as 1. Throws if the type has no public
+		/// fields.
 		/// </summary>
 		private static int GetByteAlignNum (Type type)
 		{
@@ -293,13 +301,13 @@ public class DataParse
 				System.Reflection.FieldInfo[] fields = type.GetFields ();
 				System.Reflection.FieldInfo fieldInfo = fields [0];
 				Type fieldType = fieldInfo.FieldType;
-				if (fieldType.Name == "Int32" || fieldType.Name == "UInt32" || fieldType.Name == "Int32[]" || fieldType.Name == "UInt32[]") {
+				if (fieldType.Name == "Int32" || fieldType.Name == "UInt32" || fieldType.Name == "Single" || fieldType.Name == "Int32[]" || fieldType.Name == "UInt32[]") {
 						result = 4;
 				} else {
-						if (fieldType.Name == "Int16" || fieldType.Name == "UInt16" || fieldType.Name == "Int16[]" || fieldType.Name == "UInt16[]") {
+						if (fieldType.Name == "Int16" || fieldType.Name == "UInt16" || fieldType.Name == "Char" || fieldType.Name == "Int16[]" || fieldType.Name == "UInt16[]") {
 								result = 2;
 						} else {
-								if (fieldType.Name == "Int64" || fieldType.Name == "UInt64" || fieldType.Name == "Int64[]" || fieldType.Name == "UInt64[]") {
+								if (fieldType.Name == "Int64" || fieldType.Name == "UInt64" || fieldType.Name == "Double" || fieldType.Name == "Int64[]" || fieldType.Name == "UInt64[]") {
 										result = 8;
 								}
 						}
@@ -833,6 +841,7 @@ public class DataParse
                     num4 = 2;
                     break;
                 case "Int64":
+                case "UInt64":
                 case "Double":
                     num2 = 8;
                     num4 = 8;

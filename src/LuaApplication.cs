@@ -37,7 +37,7 @@ public class LuaApplication : MonoBehaviour {
         get
         {
             if (instance == null)
-                instance = new LuaApplication();
+                instance = new GameObject("LuaApplication").AddComponent<LuaApplication>();
             return instance;
         }
     }
@@ -85,8 +85,9 @@ public class LuaApplication : MonoBehaviour {
     /// <returns></returns>
     byte[] Loader(ref string filePath)
     {
-        TextAsset text = (TextAsset)Resources.Load("Lua/" + filePath + ".lua");
-        return Encoding.UTF8.GetBytes(text.text);
+        // A module not found here gives null, so the other loaders are tried.
+        TextAsset text = Resources.Load("Lua/" + filePath + ".lua") as TextAsset;
+        return text != null ? Encoding.UTF8.GetBytes(text.text) : null;
     }
 
     /// <summary>

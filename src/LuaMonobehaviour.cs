@@ -33,7 +33,13 @@ public class LuaMonobehaviour : MonoBehaviour {
         //如果lua环境为空，说明程序未完成初始化，那么重新初始化lua环境
         if (luaEnv == null)
         {
-            LuaApplication.Instance.StartLua();
+            // Making the instance starts an environment the first time; StartLua runs only if there
+            // is still none.
+            LuaApplication app = LuaApplication.Instance;
+            if (LuaApplication.LuaEnv == null)
+            {
+                app.StartLua();
+            }
             luaEnv = LuaApplication.LuaEnv;
         }
 

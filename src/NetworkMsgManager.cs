@@ -147,8 +147,8 @@ public class NetworkMsgManager : MonoBehaviour
 
         // Reset so the send queue gets its own budget of 19.
         i = 0;
-        // Socket messages are sent only while connected. Otherwise only the HTTP queue drains, and
-        // socket messages wait.
+        // Socket messages are sent only while connected, and otherwise wait. The HTTP queue drains
+        // either way, with its own budget of 19.
         if (Net.NetManager.Instance.IsConnected())
         {
             while (m_listSedMsg.Count > 0)
@@ -179,35 +179,33 @@ public class NetworkMsgManager : MonoBehaviour
                 m_listSedMsg.RemoveAt(0);
             }
         }
-        else
+        i = 0;
+        while (m_listHttpSedMsg.Count > 0)
         {
-            while (m_listHttpSedMsg.Count > 0)
+            i++;
+            if (i >= 20)
             {
-                i++;
-                if (i >= 20)
-                {
-                    break;
-                }
-
-                try
-                {
-                    if (m_listHttpSedMsg[0] != null)
-                    {
-                        ParseRequest(m_listHttpSedMsg[0]);
-
-                    }
-                    else
-                    {
-                        UnityEngine.Debug.LogError("ParseRequest null");
-                    }
-
-                }
-                catch (System.Exception e)
-                {
-                    UnityEngine.Debug.LogError("ParseRequest error" + m_listHttpSedMsg[0].getActionId());
-                }
-                m_listHttpSedMsg.RemoveAt(0);
+                break;
             }
+
+            try
+            {
+                if (m_listHttpSedMsg[0] != null)
+                {
+                    ParseRequest(m_listHttpSedMsg[0]);
+
+                }
+                else
+                {
+                    UnityEngine.Debug.LogError("ParseRequest null");
+                }
+
+            }
+            catch (System.Exception e)
+            {
+                UnityEngine.Debug.LogError("ParseRequest error" + m_listHttpSedMsg[0].getActionId());
+            }
+            m_listHttpSedMsg.RemoveAt(0);
         }
 
 

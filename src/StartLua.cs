@@ -7,7 +7,13 @@ public class StartLua : MonoBehaviour
     void Awake()
     {
         // Builds the Lua environment when this object wakes; any later StartLua call replaces it.
-        LuaApplication.Instance.StartLua();
+        // Making the instance the first time already builds one, which is then kept.
+        XLua.LuaEnv before = LuaApplication.LuaEnv;
+        LuaApplication app = LuaApplication.Instance;
+        if (LuaApplication.LuaEnv == before)
+        {
+            app.StartLua();
+        }
     }
 
     // Use this for initialization

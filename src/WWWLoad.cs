@@ -11,7 +11,7 @@ using System.Security.Cryptography;
 
 public class WWWLoad
 {
-    private static Stopwatch stopWatch = new Stopwatch();
+    private Stopwatch stopWatch = new Stopwatch();
     private WWW www;
     public WWWLoad()
     {
@@ -26,7 +26,7 @@ public class WWWLoad
         // FileInfo is not used to check or create the target folder, so the directory of savePath
         // must already exist.
         FileInfo file = new FileInfo(savePath);
-        stopWatch.Start();
+        stopWatch.Restart();
         www = new WWW(url);
 
         // process is called once per frame while downloading, after the yield, so it never runs
@@ -39,7 +39,8 @@ public class WWWLoad
                 process(www);
         }
         yield return www;
-        if (www.isDone)
+        // A failed download writes nothing.
+        if (www.isDone && www.error == null)
         {
             byte[] bytes = www.bytes;
             CreatFile(savePath, bytes);
@@ -51,9 +52,8 @@ public class WWWLoad
     /// </summary>
     public void CreatFile(string savePath, byte[] bytes)
     {
-        // FileMode.Append adds the bytes after any existing content at savePath instead of
-        // replacing the file.
-        FileStream fs = new FileStream(savePath, FileMode.Append);
+        // FileMode.Create replaces any existing content at savePath.
+        FileStream fs = new FileStream(savePath, FileMode.Create);
         BinaryWriter writer = new BinaryWriter(fs);
         fs.Write(bytes, 0, bytes.Length);
         fs.Flush();

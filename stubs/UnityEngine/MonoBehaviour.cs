@@ -76,7 +76,12 @@ namespace UnityEngine
 
         public Coroutine StartCoroutine(IEnumerator routine)
         {
-            if (m_GameObject != null && !m_GameObject.activeInHierarchy)
+            // A behaviour made with new belongs to no game object, and the engine can't run its coroutines.
+            if (m_GameObject == null)
+            {
+                throw new NullReferenceException();
+            }
+            if (!m_GameObject.activeInHierarchy)
             {
                 Debug.LogError("Coroutine couldn't be started because the the game object '" + name + "' is inactive!");
                 return null;

@@ -76,7 +76,7 @@ public class AssetTests : GameTest
     }
 
     [Fact]
-    public void DownloadsAppendToTheirFileAndAvatarsLoadByUrlOrNumber()
+    public void DownloadsReplaceTheirFileAndAvatarsLoadByUrlOrNumber()
     {
         using (SeekServer.GameServer server = new SeekServer.GameServer())
         {
@@ -91,9 +91,15 @@ public class AssetTests : GameTest
             LuaPublic runner = Add<LuaPublic>("Runner", null);
             runner.StartCoroutine(new WWWLoad().DownFile(server.FilesUrl + "notes.txt", saved, null));
             Assert.True(Host.RunUntil(() => File.Exists(saved)));
+            File.WriteAllText(Path.Combine(server.FilesRoot, "notes.txt"), "xyz");
             runner.StartCoroutine(new WWWLoad().DownFile(server.FilesUrl + "notes.txt", saved, null));
-            Assert.True(Host.RunUntil(() => File.ReadAllText(saved).Length == 4));
-            Assert.Equal("abab", File.ReadAllText(saved));
+            Assert.True(Host.RunUntil(() => File.ReadAllText(saved) != "ab"));
+            Assert.Equal("xyz", File.ReadAllText(saved));
+            WWW failed = null;
+            runner.StartCoroutine(new WWWLoad().DownFile(server.FilesUrl + "gone.txt", saved, w => failed = w));
+            Assert.True(Host.RunUntil(() => failed != null && failed.isDone));
+            Host.Run(0.1f);
+            Assert.Equal("xyz", File.ReadAllText(saved));
 
             Image avatar = Add<Image>("Avatar", null);
             User.setAvatarImgUrl(null, avatar, 3);

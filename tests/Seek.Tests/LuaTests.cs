@@ -74,7 +74,7 @@ public class LuaTests : GameTest
         LuaApplication.Instance.Require("count");
         Assert.Equal(2, LuaApplication.LuaEnv.Global.Get<int>("count"));
 
-        new GameObject("App").AddComponent<LuaApplication>().LoadResource("Prefab/Item", bundle);
+        LuaApplication.Instance.LoadResource("Prefab/Item", bundle);
         Host.Step();
         Assert.Same(prefab, LuaApplication.GetGameObject("Prefab/Item"));
         AssertNoErrors();

@@ -39,6 +39,9 @@ public struct RecPack2 { public byte A; public int B; public byte C; public byte
 [StructLayout(LayoutKind.Sequential, Pack = 8)]
 public struct RecPack8 { public byte A; public long B; public int C; }
 
+[StructLayout(LayoutKind.Sequential, Pack = 8)]
+public struct RecWide { public byte A; public ulong B; public char C; public int D; }
+
 [StructLayout(LayoutKind.Sequential, Pack = 4)]
 public struct RecUnsized { public short N; public int[] Rest; }
 
@@ -95,6 +98,10 @@ public class RecordTests : GameTest
         Assert.Equal((2L, 3), (BitConverter.ToInt64(p8, 8), BitConverter.ToInt32(p8, 16)));
         Assert.Equal(new[] { 5, 8, 24 }, new[] { DataParse.GetStructLength<RecPack1>(), DataParse.GetStructLength<RecPack2>(), DataParse.GetStructLength<RecPack8>() });
         Assert.Equal(3, DataParse.BytesToStruct<RecPack2>(p2).C);
+        RecWide wide = new RecWide { A = 1, B = ulong.MaxValue - 1, C = 'z', D = -4 };
+        Assert.Equal(24, DataParse.StructToBytes(wide).Length);
+        Assert.Equal(24, DataParse.GetStructLength<RecWide>());
+        Assert.Equal(wide, DataParse.BytesToStruct<RecWide>(DataParse.StructToBytes(wide)));
 
         RecTail tail = new RecTail { A = 1, Items = new[] { new RecInner { X = 2, Y = 3 }, new RecInner { X = 4, Y = 5 } }, B = 6 };
         Assert.Equal(24, DataParse.StructToBytes(tail).Length);

@@ -97,7 +97,7 @@ public class SocketTests : GameTest
     }
 
     [Fact]
-    public void WithoutAConnectionOnlyHttpMessagesLeaveAndStartLoginEmptiesTheQueues()
+    public void HttpMessagesLeaveWithOrWithoutAConnectionAndStartLoginEmptiesTheQueues()
     {
         m_Net.sendMsg(new RequestMsgBase(5, 0, null));
         m_Net.sendMsg(Socket(1001));
@@ -108,13 +108,15 @@ public class SocketTests : GameTest
 
         Util.Singleton<LoginManager>.Instance.startLoginWeChat("code");
         Assert.True(Host.RunUntil(() => m_Got.Count == 1));
+        m_Net.sendMsg(new RequestMsgBase(1001, 0, null));
+        Assert.True(Host.RunUntil(() => m_Got.Count == 2));
 
         m_Net.sendMsg(Socket(1001));
         Util.Singleton<LoginManager>.Instance.startLogin();
         Host.Run(0.2f);
         Thread.Sleep(150);
         Host.Run(0.2f);
-        Assert.Equal(1, m_Server.Frames);
+        Assert.Equal(2, m_Server.Frames);
         Assert.True(Net.NetManager.Instance.IsConnected());
 
         m_Server.Dispose();
