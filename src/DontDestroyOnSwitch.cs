@@ -10,7 +10,7 @@ public class DontDestroyOnSwitch : MonoBehaviour {
 	/// </summary>
 	void Awake() {
         DontDestroyOnLoad(gameObject);
-        // -1 is SleepTimeout.NeverSleep, so the screen stays on while the app runs.
-        Screen.sleepTimeout = -1;
+        // The screen stays on while the app runs.
+        Screen.sleepTimeout = SleepTimeout.NeverSleep;
     }
 }
