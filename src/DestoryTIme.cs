@@ -8,7 +8,7 @@ public class DestoryTIme : MonoBehaviour
     {
         // The object is destroyed time seconds after Start; a time of 0 destroys it on the next
         // tween update.
-        TweenSettingsExtensions.AppendCallback(TweenSettingsExtensions.AppendInterval(DOTween.Sequence(), time), () => 
+        DOTween.Sequence().AppendInterval(time).AppendCallback(() => 
         {
             GameObject.Destroy(this.gameObject);
         });
