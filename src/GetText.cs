@@ -6,11 +6,11 @@ public class GetText : MonoBehaviour {
 	void Awake () {
 
 		// Logs the text of every active Text under this object, itself included, at error level.
-		Text[] text = GetComponentsInChildren<Text> ();
+		Text[] texts = GetComponentsInChildren<Text> ();
 
-		foreach (var item in text) {
+		foreach (var item in texts) {
 
-            Debug.LogError(item.GetComponent<Text>().text);
+            Debug.LogError(item.text);
 		}
 
 	}

@@ -13,7 +13,7 @@ public class RotateImage : MonoBehaviour {
 	void Update () {
         // The target angle rises by one degree per frame, so the speed of the spin follows the
         // frame rate. At 60 fps that is about 60 degrees per second.
-        transform.DORotate(new Vector3(0, time + 0, 0), 0.1f);
+        transform.DORotate(new Vector3(0, time, 0), 0.1f);
         time += 1;
 	}
 }
