@@ -253,15 +253,15 @@ public class NetworkMsgManager : MonoBehaviour
     /// <summary>
     /// 处理接受到的数据
     /// </summary>
-    /// <param name="tmpId"></param>
+    /// <param name="actionId"></param>
     /// <param name="proto"></param>
-    public void recMsg(int tmpId, object proto)
+    public void recMsg(int actionId, object proto)
     {
-        UnityEngine.Debug.LogError("recMsg:" + tmpId);
+        UnityEngine.Debug.LogError("recMsg:" + actionId);
         ResponseMsgBase msgBase = null;
 
         // Only id 1001 becomes a queued message; every other id is discarded here.
-        switch (tmpId)
+        switch (actionId)
         {
             case 1001:
 
@@ -273,7 +273,7 @@ public class NetworkMsgManager : MonoBehaviour
         }
         // Tagged with the id it arrived under; DistributedResponse uses this id to pick the
         // handler.
-        msgBase.setActionId(tmpId);
+        msgBase.setActionId(actionId);
         m_listRecMsg.Add(msgBase);
 
         return;
