@@ -41,7 +41,7 @@ public class LoginManager : Util.Singleton<LoginManager>
     /// <param name="msgBase"></param>
     public void HandleLogin(ResponseMsgBase msgBase)
     {
-        int actionType = msgBase.getActionId();
+        int actionId = msgBase.getActionId();
 
     }
 
