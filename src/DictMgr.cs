@@ -47,8 +47,7 @@ public class DictMgr
 
     public string LoadFileData(string name)
     {
-        string st = AssetLoadManager.Instance.GetFileData(name);
-        return st;
+        return AssetLoadManager.Instance.GetFileData(name);
     }
 
     /// <summary>
@@ -56,18 +55,18 @@ public class DictMgr
     /// </summary>
     private void LoadPoolTable()
     {
-        string filename = AssetLoadManager.Instance.GetCsvData("Theme");
-        ReadCsvTools data = new ReadCsvTools(filename, 2, 4, 1);
+        string csvText = AssetLoadManager.Instance.GetCsvData("Theme");
+        ReadCsvTools data = new ReadCsvTools(csvText, 2, 4, 1);
         for (int i = 0; i < data.GetRowsCount(); i++)
         {
-            PoolTable temp = new PoolTable(data, i);
+            PoolTable poolTable = new PoolTable(data, i);
             // For example, ID 12 with Type 3 gives the key "12_3". On a duplicate key, the last
             // row wins.
-            string key = temp.m_resID.ToString() + "_" + temp.m_type.ToString();
+            string key = poolTable.m_resID.ToString() + "_" + poolTable.m_type.ToString();
             if (m_dictPoolTable.ContainsKey(key))
-                m_dictPoolTable[key] = temp;
+                m_dictPoolTable[key] = poolTable;
             else
-                m_dictPoolTable.Add(key, temp);
+                m_dictPoolTable.Add(key, poolTable);
         }
     }
 
@@ -81,16 +80,15 @@ public class DictMgr
     public void LoadInfoData()
     {
 
-        List<InfoDefine> dict = Util.Singleton<ConfigDataManager>.Instance.LoadJson<InfoDefine>("info");
+        List<InfoDefine> infoList = Util.Singleton<ConfigDataManager>.Instance.LoadJson<InfoDefine>("info");
         // The full list is handed over before the dictionary fill below. Dictionary.Add throws on
         // a repeated themeid, and also when this method runs twice, because m_DictInfoData is
         // never cleared.
-        ControlsBase<UserBaseInfoControl>.Instance.setInfoData(dict);
+        ControlsBase<UserBaseInfoControl>.Instance.setInfoData(infoList);
 
-        for (int i = 0; i < dict.Count; i++)
+        for (int i = 0; i < infoList.Count; i++)
         {
-            InfoDefine temp = dict[i];
-            m_DictInfoData.Add(dict[i].themeid, temp);
+            m_DictInfoData.Add(infoList[i].themeid, infoList[i]);
         }
     }
 }
