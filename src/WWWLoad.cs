@@ -42,8 +42,7 @@ public class WWWLoad
         // A failed download writes nothing.
         if (www.isDone && www.error == null)
         {
-            byte[] bytes = www.bytes;
-            CreatFile(savePath, bytes);
+            CreatFile(savePath, www.bytes);
         }
     }
 
