@@ -35,15 +35,15 @@ public class FishConfig:IComparable<FishConfig>
         // The path cell holds indices separated by '|', for example "3|7|12", which gives count 3
         // and entries 3, 7, 12. The array is always 32 long, with unused slots left at 0. An empty
         // cell splits into one empty entry, and short.Parse then throws.
-        string[] strs = data.GetDataByRowAndName(nRow, "PathIndexArr").Split('|');
-        m_pathIndexCount = (byte)strs.Length;
+        string[] pathIndexes = data.GetDataByRowAndName(nRow, "PathIndexArr").Split('|');
+        m_pathIndexCount = (byte)pathIndexes.Length;
         // Only the first 32 entries are kept. A length above 255 wraps in the byte cast before
         // this clamp is applied.
         m_pathIndexCount = m_pathIndexCount > 32 ? (byte)32 : m_pathIndexCount;
         m_pathIndexArr = new short[32];
         for (int i = 0; i < m_pathIndexCount; i++)
         {
-            m_pathIndexArr[i] = short.Parse(strs[i]);
+            m_pathIndexArr[i] = short.Parse(pathIndexes[i]);
         }
         m_dieSound = data.GetDataByRowAndName(nRow, "DieSound");
         m_dieEffectID = int.Parse(data.GetDataByRowAndName(nRow, "DieEffectID"));
@@ -212,13 +212,13 @@ public struct FishData
         // ShowTime is stored as an int in thousandths: "1.5" becomes 1500 and "0.0005" becomes 0.
         // FishConfig keeps the raw float.
         m_showTime = (int)(float.Parse(data.GetDataByRowAndName(nRow, "ShowTime")) * 1000);
-        string[] strs = data.GetDataByRowAndName(nRow, "PathIndexArr").Split('|');
-        m_pathIndexCount = (byte)strs.Length;
+        string[] pathIndexes = data.GetDataByRowAndName(nRow, "PathIndexArr").Split('|');
+        m_pathIndexCount = (byte)pathIndexes.Length;
         m_pathIndexCount = m_pathIndexCount > 32 ? (byte)32 : m_pathIndexCount;
         m_pathIndexArr = new short[32];
         for (int i = 0; i < m_pathIndexCount; i++)
         {
-            m_pathIndexArr[i] = short.Parse(strs[i]);
+            m_pathIndexArr[i] = short.Parse(pathIndexes[i]);
         }
         m_bloodDown = int.Parse(data.GetDataByRowAndName(nRow, "BloodDown"));
         m_bloodTop = int.Parse(data.GetDataByRowAndName(nRow, "BloodTop"));
