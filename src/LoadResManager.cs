@@ -20,16 +20,16 @@ public class LoadResManager : Util.Singleton<LoadResManager>
             || Application.platform == RuntimePlatform.OSXPlayer)
             && Application.platform != RuntimePlatform.WindowsEditor)
         {
-            Engine.AssetLoadManager.Instance.LoadAssetData(new Engine.AssetLoadManager.CsvLoadOverCall(LoadCsvOver), "AssetbundlesIOS");
+            Engine.AssetLoadManager.Instance.LoadAssetData(LoadCsvOver, "AssetbundlesIOS");
         }
         else if (Application.platform == RuntimePlatform.Android
             && Application.platform != RuntimePlatform.WindowsEditor)
         {
-            Engine.AssetLoadManager.Instance.LoadAssetData(new Engine.AssetLoadManager.CsvLoadOverCall(LoadCsvOver), "AssetbundlesAndroid");
+            Engine.AssetLoadManager.Instance.LoadAssetData(LoadCsvOver, "AssetbundlesAndroid");
         }
         else
         {
-            Engine.AssetLoadManager.Instance.LoadAssetData(new Engine.AssetLoadManager.CsvLoadOverCall(LoadCsvOver), "AssetbundlesWindow");
+            Engine.AssetLoadManager.Instance.LoadAssetData(LoadCsvOver, "AssetbundlesWindow");
         }
 
         // Only records that a load has started; it does not stop a second call.
