@@ -50,7 +50,7 @@ public class ContinuTipViews : MonoBehaviour
             if (ControlsBase<UserBaseInfoControl>.Instance.getCurrentLevel() >= ControlsBase<DataControl>.Instance.GetInfoLevel(ControlsBase<UserBaseInfoControl>.Instance.getCurrentTheme(), ControlsBase<UserBaseInfoControl>.Instance.getCurrentModle()) - 1)
             {
                 // At the last level of mode 3 or above, the finished level itself is kept.
-                if (ControlsBase<UserBaseInfoControl>.Instance.getCurrentModle() < 3)
+                if (ControlsBase<UserBaseInfoControl>.Instance.getCurrentModle() < GameModleType.MODLE_MEMORY)
                 {//开启下一模式
                     ControlsBase<UserBaseInfoControl>.Instance.setCurrentModle(ControlsBase<UserBaseInfoControl>.Instance.getLastPlayRecord().model + 1);
                     ControlsBase<UserBaseInfoControl>.Instance.setCurrentLevel(0);//设置为第一关

@@ -53,13 +53,13 @@ using system;
         {//这是配置表相对应的等级
             // Modes 1 and 2 can advance to the next mode; mode 3 and above has no next step, so
             // the theme is marked complete instead.
-            if (ControlsBase<UserBaseInfoControl>.Instance.getCurrentModle() < 3)
+            if (ControlsBase<UserBaseInfoControl>.Instance.getCurrentModle() < GameModleType.MODLE_MEMORY)
             {//开启下一模式
-                if (ControlsBase<UserBaseInfoControl>.Instance.getCurrentModle() == 1)
+                if (ControlsBase<UserBaseInfoControl>.Instance.getCurrentModle() == GameModleType.MODLE_COMMON)
                 {
                     m_NextBtn.transform.Find("Text").GetComponent<Text>().text = ControlsBase<UserBaseInfoControl>.Instance.getLanguageStr(61);
                 }
-                else if (ControlsBase<UserBaseInfoControl>.Instance.getCurrentModle() == 2)
+                else if (ControlsBase<UserBaseInfoControl>.Instance.getCurrentModle() == GameModleType.MODLE_COLOR)
                 {
                     m_NextBtn.transform.Find("Text").GetComponent<Text>().text = ControlsBase<UserBaseInfoControl>.Instance.getLanguageStr(62);
                 }
