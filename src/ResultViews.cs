@@ -41,11 +41,11 @@ using system;
         // hide their "complete" mark, so with 5 levels and current level 2, dots 3 and 4 show as
         // not done.
         for (int i = 0; i < ControlsBase<DataControl>.Instance.GetInfoLevel(ControlsBase<UserBaseInfoControl>.Instance.getCurrentTheme(),ControlsBase<UserBaseInfoControl>.Instance.getCurrentModle()); i++) {
-            GameObject tempgameobj = (GameObject)Instantiate(ResourcesLoad.Load("Prefab/Game/dian"), Vector3.zero, Quaternion.identity);
+            GameObject dot = (GameObject)Instantiate(ResourcesLoad.Load("Prefab/Game/dian"), Vector3.zero, Quaternion.identity);
             if (i > ControlsBase<UserBaseInfoControl>.Instance.getCurrentLevel()) {
-                tempgameobj.transform.Find("complete").gameObject.SetActive(false);
+                dot.transform.Find("complete").gameObject.SetActive(false);
             }
-            tempgameobj.transform.SetParent(m_PassParent.transform, false);
+            dot.transform.SetParent(m_PassParent.transform, false);
         }
         // True when the current level is the last one of this mode, e.g. level index 4 of 5
         // levels.
