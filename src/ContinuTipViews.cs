@@ -79,26 +79,26 @@ public class ContinuTipViews : MonoBehaviour
     public void ThemeViews()
     {
         // Theme backgrounds are prefabs numbered from 1, so theme index 0 loads "theme1".
-        GameObject prespeabgroup = (GameObject)Instantiate(ResourcesLoad.Load("Prefab/Ui/Continu/theme" + (ControlsBase<UserBaseInfoControl>.Instance.getCurrentTheme() + 1)), Vector3.zero, Quaternion.identity);
-        prespeabgroup.SetActive(true);
-        prespeabgroup.transform.SetParent(m_ThemeBgTransform.transform, false);
-        prespeabgroup.transform.localScale = Vector3.one;
+        GameObject themeBg = (GameObject)Instantiate(ResourcesLoad.Load("Prefab/Ui/Continu/theme" + (ControlsBase<UserBaseInfoControl>.Instance.getCurrentTheme() + 1)), Vector3.zero, Quaternion.identity);
+        themeBg.SetActive(true);
+        themeBg.transform.SetParent(m_ThemeBgTransform.transform, false);
+        themeBg.transform.localScale = Vector3.one;
     }
     // 应该显示几个难度等级
     public void LevelViews()
     {
-        int testcount = ControlsBase<DataControl>.Instance.GetInfoLevel(ControlsBase<UserBaseInfoControl>.Instance.getCurrentTheme(), ControlsBase<UserBaseInfoControl>.Instance.getCurrentModle());
-        // Hides progress slots beyond the level count; testcount must not exceed
+        int levelCount = ControlsBase<DataControl>.Instance.GetInfoLevel(ControlsBase<UserBaseInfoControl>.Instance.getCurrentTheme(), ControlsBase<UserBaseInfoControl>.Instance.getCurrentModle());
+        // Hides progress slots beyond the level count; levelCount must not exceed
         // m_ProgressList.Count, or the next loop indexes past the list.
         for (int i = 0; i < m_ProgressList.Count; i++)
         {
             m_ProgressList[i].SetActive(true);
-            if (i >= testcount)
+            if (i >= levelCount)
             {
                 m_ProgressList[i].SetActive(false);
             }
         }
-        for (int i = 0; i < testcount; i++)
+        for (int i = 0; i < levelCount; i++)
         {
             m_ProgressList[i].SetActive(true);
             // Slots past the current level lose their filled image, so they show as not reached.
@@ -109,19 +109,19 @@ public class ContinuTipViews : MonoBehaviour
         }
         // Shifts the dot row left by 50 for each extra level so the dots stay centred: 3 dots at
         // 140, 6 dots at 0; other counts keep the previous position.
-        if (testcount == 3)
+        if (levelCount == 3)
         {
             m_ProgressTransform.localPosition = new Vector3(140, 0, 0);
         }
-        else if (testcount == 4)
+        else if (levelCount == 4)
         {
             m_ProgressTransform.localPosition = new Vector3(90, 0, 0);
         }
-        else if (testcount == 5)
+        else if (levelCount == 5)
         {
             m_ProgressTransform.localPosition = new Vector3(40, 0, 0);
         }
-        else if (testcount == 6)
+        else if (levelCount == 6)
         {
             m_ProgressTransform.localPosition = new Vector3(0, 0, 0);
         }
