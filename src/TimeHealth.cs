@@ -91,9 +91,9 @@ public class TimeHealth : MonoBehaviour
             {
                 // Seconds left over after filling to the cap. If it is 0 or more, the cap is
                 // reached.
-                long num = m_sup - ((LocalDataDefine.LOCAL_KEY_HEALTH_UP - ControlsBase<UserBaseInfoControl>.Instance.getHealthNum()) * m_time);
-                MyDebug.Log("num:" + num);
-                if (num >= 0)
+                long leftover = m_sup - ((LocalDataDefine.LOCAL_KEY_HEALTH_UP - ControlsBase<UserBaseInfoControl>.Instance.getHealthNum()) * m_time);
+                MyDebug.Log("num:" + leftover);
+                if (leftover >= 0)
                 {
                     ControlsBase<UserBaseInfoControl>.Instance.setHealthNum(LocalDataDefine.LOCAL_KEY_HEALTH_UP);
                     m_HealthText.GetComponent<Text>().text = ControlsBase<UserBaseInfoControl>.Instance.getHealthNum().ToString();
@@ -107,11 +107,11 @@ public class TimeHealth : MonoBehaviour
                 {
                     // Whole intervals elapsed. For example, with m_sup 750: 2 stamina, 150 s into
                     // the next one, so timeS = 150.
-                    double healthNum1 = Math.Floor((double)m_sup / m_time);
-                    MyDebug.Log("healthNum1:" + healthNum1);
-                    ControlsBase<UserBaseInfoControl>.Instance.AddHealth(Convert.ToInt32(healthNum1));
+                    double intervals = Math.Floor((double)m_sup / m_time);
+                    MyDebug.Log("healthNum1:" + intervals);
+                    ControlsBase<UserBaseInfoControl>.Instance.AddHealth(Convert.ToInt32(intervals));
                     m_HealthText.GetComponent<Text>().text = ControlsBase<UserBaseInfoControl>.Instance.getHealthNum().ToString();
-                    long timeS = Convert.ToInt64(m_time - (m_sup - healthNum1 * m_time));
+                    long timeS = Convert.ToInt64(m_time - (m_sup - intervals * m_time));
                     MyDebug.Log("timeS:" + timeS);
                     MyDebug.Log("m_second1" + time);
                     // Moves the start back by the part of the interval already spent. For example,
