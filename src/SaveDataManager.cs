@@ -87,7 +87,6 @@ public class SaveDataManager : Util.Singleton<SaveDataManager>
     public void SaveData()
     {
         m_Data.LocalInfo = UserBaseInfoControl.Instance.getLocalInfoData();
-        string jsondata = JsonUtility.ToJson(m_Data);
         // Overwrites the earlier save under the same key.
         Util.Singleton<LocalDataManager>.Instance.setStringValue(LocalDataDefine.LOCAL_KEY_USER_SAVEDATA, JsonUtility.ToJson(m_Data));
     }
@@ -116,7 +115,6 @@ public class SaveDataManager : Util.Singleton<SaveDataManager>
         m_PropInfo.iceprop = UserBaseInfoControl.Instance.getIcePropNum();
         m_PropInfo.findprop = UserBaseInfoControl.Instance.getFIndPropNum();
         m_PropInfo.keyprop = UserBaseInfoControl.Instance.getKeyPropNum();
-        string str = JsonUtility.ToJson(m_PropInfo);
         Util.Singleton<LocalDataManager>.Instance.setStringValue(LocalDataDefine.LOCAL_KEY_PROP, JsonUtility.ToJson(m_PropInfo));
     }
     //读取喜爱关卡数据
@@ -148,7 +146,6 @@ public class SaveDataManager : Util.Singleton<SaveDataManager>
         {
             m_GoodInfos.goodinfos[i] = UserBaseInfoControl.Instance.getLikeInfo()[i];
         }
-        string str = JsonUtility.ToJson(m_GoodInfos);
         Util.Singleton<LocalDataManager>.Instance.setStringValue(LocalDataDefine.LOCAL_KEY_GOOD, JsonUtility.ToJson(m_GoodInfos));
     }
     //读取广告数据
@@ -249,10 +246,7 @@ public class SaveDataManager : Util.Singleton<SaveDataManager>
     //存储闯关最后一次游戏记录
     public void SaveLastPlayRecord()
     {
-        LastPlayRecord lastrecord = new LastPlayRecord();
-        // The new object is replaced at once; only the record held by UserBaseInfoControl is
-        // stored.
-        lastrecord = UserBaseInfoControl.Instance.getLastPlayRecord();
+        LastPlayRecord lastrecord = UserBaseInfoControl.Instance.getLastPlayRecord();
         Util.Singleton<LocalDataManager>.Instance.setStringValue(LocalDataDefine.LOCAL_LASTPLAYRECORD, JsonUtility.ToJson(lastrecord));
     }
 }
