@@ -27,9 +27,7 @@ public class LocalDataManager : Util.Singleton<LocalDataManager>
     /// <param name="defaultVal">Default value.</param>
 	public string getStringValue(string key, string defaultVal)
 	{
-		string val = defaultVal;
-		val = PlayerPrefs.GetString(key, defaultVal);
-		return val;
+		return PlayerPrefs.GetString(key, defaultVal);
     }
 
     /// <summary>
@@ -51,9 +49,7 @@ public class LocalDataManager : Util.Singleton<LocalDataManager>
     /// <param name="defaultVal">Default value.</param>
     public int getIntValue(string key, int defaultVal)
     {
-        int val = defaultVal;
-		val = PlayerPrefs.GetInt(key, defaultVal);
-        return val;
+        return PlayerPrefs.GetInt(key, defaultVal);
     }
 
     /// <summary>
@@ -74,9 +70,7 @@ public class LocalDataManager : Util.Singleton<LocalDataManager>
     /// <param name="defaultVal">Default value.</param>
     public float getFloatValue(string key, float defaultVal)
     {
-        float val = defaultVal;
-		val = PlayerPrefs.GetFloat(key, defaultVal);
-        return val;
+        return PlayerPrefs.GetFloat(key, defaultVal);
     }
 
     /// <summary>
