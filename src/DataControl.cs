@@ -15,10 +15,6 @@ public class DataControl : ControlsBase<DataControl> {
     /// </summary>
     public void LocalInfoAddLevle()
     {
-        int currentLevle=ControlsBase<UserBaseInfoControl>.Instance.getCurrentLevel();
-        int infoLevel=GetInfoLevel(ControlsBase<UserBaseInfoControl>.Instance.getCurrentTheme(), ControlsBase<UserBaseInfoControl>.Instance.getCurrentModle());
-        int currentModle = ControlsBase<UserBaseInfoControl>.Instance.getCurrentModle();
-        int infoLocalLevel = GetLocalInfoLevel(ControlsBase<UserBaseInfoControl>.Instance.getCurrentTheme(), ControlsBase<UserBaseInfoControl>.Instance.getCurrentModle()) - 1;
         // The current level is compared zero-based against the counts. With 10 levels and 3
         // unlocked, only current level 2 unlocks a fourth; replaying level 0 or 1 changes nothing.
         if (ControlsBase<UserBaseInfoControl>.Instance.getCurrentLevel() < GetInfoLevel(ControlsBase<UserBaseInfoControl>.Instance.getCurrentTheme(), ControlsBase<UserBaseInfoControl>.Instance.getCurrentModle()) - 1)
