@@ -225,13 +225,13 @@ public class UserBaseInfoControl : ControlsBase<UserBaseInfoControl>
     {
         // A new theme entry starts with common 1, memory and color 0, and rankid equal to the
         // theme id.
-        InfoDefine temp = new InfoDefine();
-        temp.themeid = themeid;
-        temp.common = 1;
-        temp.memory = 0;
-        temp.color = 0;
-        temp.rankid = themeid;
-        m_UserBase.LocalInfoList.Add(temp);
+        InfoDefine info = new InfoDefine();
+        info.themeid = themeid;
+        info.common = 1;
+        info.memory = 0;
+        info.color = 0;
+        info.rankid = themeid;
+        m_UserBase.LocalInfoList.Add(info);
         Util.Singleton<SaveDataManager>.Instance.SaveData();
     }
 
@@ -249,10 +249,10 @@ public class UserBaseInfoControl : ControlsBase<UserBaseInfoControl>
 
     public void addGameProgress()
     {
-        GameProgress temp = new GameProgress();
-        temp.isComplect = 0;
-        temp.isLock = 0;
-        m_UserBase.GameProgress.Add(temp);
+        GameProgress progress = new GameProgress();
+        progress.isComplect = 0;
+        progress.isLock = 0;
+        m_UserBase.GameProgress.Add(progress);
         Util.Singleton<SaveDataManager>.Instance.SaveGameProgress();
     }
 
@@ -365,11 +365,11 @@ public class UserBaseInfoControl : ControlsBase<UserBaseInfoControl>
     //点赞数据
     public void addLikeInfo(int id)
     {
-        GoodDefine temp = new GoodDefine();
-        temp.id = id;
-        temp.num = 0;
-        temp.status = 0;
-        m_UserBase.LikeInfose.Add(temp);
+        GoodDefine like = new GoodDefine();
+        like.id = id;
+        like.num = 0;
+        like.status = 0;
+        m_UserBase.LikeInfose.Add(like);
         Util.Singleton<SaveDataManager>.Instance.SaveGoodData();
     }
 
