@@ -92,7 +92,7 @@ public class TimeHealth : MonoBehaviour
                 // Seconds left over after filling to the cap. If it is 0 or more, the cap is
                 // reached.
                 long leftover = m_sup - ((LocalDataDefine.LOCAL_KEY_HEALTH_UP - ControlsBase<UserBaseInfoControl>.Instance.getHealthNum()) * m_time);
-                MyDebug.Log("num:" + leftover);
+                MyDebug.Log("leftover:" + leftover);
                 if (leftover >= 0)
                 {
                     ControlsBase<UserBaseInfoControl>.Instance.setHealthNum(LocalDataDefine.LOCAL_KEY_HEALTH_UP);
@@ -108,7 +108,7 @@ public class TimeHealth : MonoBehaviour
                     // Whole intervals elapsed. For example, with m_sup 750: 2 stamina, 150 s into
                     // the next one, so timeS = 150.
                     double intervals = Math.Floor((double)m_sup / m_time);
-                    MyDebug.Log("healthNum1:" + intervals);
+                    MyDebug.Log("intervals:" + intervals);
                     ControlsBase<UserBaseInfoControl>.Instance.AddHealth(Convert.ToInt32(intervals));
                     m_HealthText.GetComponent<Text>().text = ControlsBase<UserBaseInfoControl>.Instance.getHealthNum().ToString();
                     long timeS = Convert.ToInt64(m_time - (m_sup - intervals * m_time));
