@@ -24,20 +24,20 @@ public class DataParse
 		/// </summary>
 		public static byte[] StructToBytes (object obj)
 		{
-				// Fixed scratch buffer; only the first num bytes are returned, trimmed at the end
+				// Fixed scratch buffer; only the first offset bytes are returned, trimmed at the end
 				// of the method.
-				byte[] array = new byte[2048];
+				byte[] buffer = new byte[2048];
 				Type type = obj.GetType ();
-				int num = 0;
-				// num2 holds the alignment of the current field; each case sets it before the
+				int offset = 0;
+				// align holds the alignment of the current field; each case sets it before the
 				// shared padding step after the switch.
-				int num2 = 1;
-				int num3 = 0;
+				int align = 1;
+				int remainder = 0;
 				// Packing only applies to sequential layouts with Pack above 1; anything else is
 				// treated as byte-packed, so every field starts at the next free byte with no
 				// padding.
-				bool flag = type.StructLayoutAttribute.Pack > 1 && type.StructLayoutAttribute.Value == LayoutKind.Sequential;
-				int num4 = (!flag) ? 1 : type.StructLayoutAttribute.Pack;
+				bool isPacked = type.StructLayoutAttribute.Pack > 1 && type.StructLayoutAttribute.Value == LayoutKind.Sequential;
+				int pack = (!isPacked) ? 1 : type.StructLayoutAttribute.Pack;
 				System.Reflection.FieldInfo[] fields = type.GetFields ();
 				for (int i = 0; i < fields.Length; i++) {
 						System.Reflection.FieldInfo fieldInfo = fields [i];
@@ -47,171 +47,171 @@ public class DataParse
 						switch (name) {
 								case "Int32":
 							destinationArray = BitConverter.GetBytes ((int)type.GetField (fieldInfo.Name).GetValue (obj));
-								num2 = 4;
+								align = 4;
 								break;
 						case "UInt32":
 								destinationArray = BitConverter.GetBytes ((uint)type.GetField (fieldInfo.Name).GetValue (obj));
-								num2 = 4;
+								align = 4;
 								break;
 						case "Single":
 								destinationArray = BitConverter.GetBytes ((float)type.GetField (fieldInfo.Name).GetValue (obj));
-								num2 = 4;
+								align = 4;
 								break;
 						case "Byte":
 								destinationArray = new byte[1];
 								destinationArray [0] = (byte)type.GetField (fieldInfo.Name).GetValue (obj);
-								num2 = 1;
+								align = 1;
 								break;
 						case "Int16":
 								destinationArray = BitConverter.GetBytes ((short)type.GetField (fieldInfo.Name).GetValue (obj));
-								num2 = 2;
+								align = 2;
 								break;
 						case "UInt16":
 								destinationArray = BitConverter.GetBytes ((ushort)type.GetField (fieldInfo.Name).GetValue (obj));
-								num2 = 2;
+								align = 2;
 								break;
 						case "Int64":
 								destinationArray = BitConverter.GetBytes ((long)type.GetField (fieldInfo.Name).GetValue (obj));
-								num2 = 8;
+								align = 8;
 								break;
 						case "UInt64":
 								destinationArray = BitConverter.GetBytes ((ulong)type.GetField (fieldInfo.Name).GetValue (obj));
-								num2 = 8;
+								align = 8;
 								break;
 						case "Char":
 								destinationArray = BitConverter.GetBytes ((char)type.GetField (fieldInfo.Name).GetValue (obj));
-								num2 = 2;
+								align = 2;
 								break;
 						case "Double":
 								destinationArray = BitConverter.GetBytes ((double)type.GetField (fieldInfo.Name).GetValue (obj));
-								num2 = 8;
+								align = 8;
 								break;
 						case "Byte[]":
             {
                 byte[] bytes = (byte[])type.GetField(fieldInfo.Name).GetValue(obj);
-                int num5 = DataParse.GetArrayLengthByAttribute(fieldInfo);
+                int count = DataParse.GetArrayLengthByAttribute(fieldInfo);
                 // An attribute length of 0 or 1 means "use the array's own length", so unsized
                 // byte arrays are written as-is. A sized field is zero-filled up to the attribute
                 // length, and a longer source overflows the destination.
-                num5 = ((num5 <= 1) ? (bytes != null ? bytes.Length : 0) : num5);
-								destinationArray = new byte [num5];
+                count = ((count <= 1) ? (bytes != null ? bytes.Length : 0) : count);
+								destinationArray = new byte [count];
                             if (bytes != null)
                             {
                                 DataParse.MemCpy(destinationArray, bytes, 0);
                             }
-								num2 = 1;
+								align = 1;
 								break;
             }
         case "Byte[][]":
             {
-                byte[][] array2 = (byte[][])type.GetField(fieldInfo.Name).GetValue(obj);
-                int num6 = DataParse.GetArrayLengthByAttribute(fieldInfo);
+                byte[][] grid = (byte[][])type.GetField(fieldInfo.Name).GetValue(obj);
+                int packedSize = DataParse.GetArrayLengthByAttribute(fieldInfo);
                 // The attribute packs both dimensions into one short; the two SystemManager
                 // helpers split it into row count and row length, so the field occupies rows *
                 // columns bytes.
-                int num7 = SystemManager.ReturnFrontValueInShort((short)num6);
-                int num8 = SystemManager.ReturnBackValueInShort((short)num6);
-                destinationArray = new byte[num7 * num8];
-                            if (array2 != null)
+                int rowCount = SystemManager.ReturnFrontValueInShort((short)packedSize);
+                int rowLength = SystemManager.ReturnBackValueInShort((short)packedSize);
+                destinationArray = new byte[rowCount * rowLength];
+                            if (grid != null)
                             {
                                 // Missing rows or short rows leave zeros in their slots, so the
                                 // output length is always rows * columns.
-                                DataParse.TwoArrayToArray<byte>(array2, destinationArray, num7, num8);
+                                DataParse.TwoArrayToArray<byte>(grid, destinationArray, rowCount, rowLength);
                             }
-                            num2 = 1;
+                            align = 1;
                             break;
             }
         case "Int32[]":
             {
-                int[] array3 = (int[])type.GetField(fieldInfo.Name).GetValue(obj);
+                int[] values = (int[])type.GetField(fieldInfo.Name).GetValue(obj);
                 // Elements are first packed into a tight buffer, then copied into one sized by the
                 // attribute, so a sized field is zero-padded at the end to its declared count.
-                byte[] array4 = new byte[array3.Length * 4];
-                int num9 = 0;
-                for (int j = 0; j < array3.Length; j++)
+                byte[] rawBytes = new byte[values.Length * 4];
+                int rawOffset = 0;
+                for (int j = 0; j < values.Length; j++)
                 {
-                    byte[] bytes2 = BitConverter.GetBytes(array3[j]);
-                    DataParse.MemCpy(array4, bytes2, num9);
-                    num9 += 4;
+                    byte[] elementBytes = BitConverter.GetBytes(values[j]);
+                    DataParse.MemCpy(rawBytes, elementBytes, rawOffset);
+                    rawOffset += 4;
                 }
-                int num10 = DataParse.GetArrayLengthByAttribute(fieldInfo);
-                num10 = ((num10 <= 1) ? array3.Length : num10);
-                destinationArray = new byte[num10 * 4];
-                            if (array4 != null)
+                int count = DataParse.GetArrayLengthByAttribute(fieldInfo);
+                count = ((count <= 1) ? values.Length : count);
+                destinationArray = new byte[count * 4];
+                            if (rawBytes != null)
                             {
-                                DataParse.MemCpy(destinationArray, array4, 0);
+                                DataParse.MemCpy(destinationArray, rawBytes, 0);
                             }
-                            num2 = 4;
+                            align = 4;
                             break;
             }
         case "UInt32[]":
             {
-                uint[] array5 = (uint[])type.GetField(fieldInfo.Name).GetValue(obj);
-                byte[] array6 = new byte[array5.Length * 4];
-                int num11 = 0;
-                for (int k = 0; k < array5.Length; k++)
+                uint[] values = (uint[])type.GetField(fieldInfo.Name).GetValue(obj);
+                byte[] rawBytes = new byte[values.Length * 4];
+                int rawOffset = 0;
+                for (int k = 0; k < values.Length; k++)
                 {
-                    byte[] bytes3 = BitConverter.GetBytes(array5[k]);
-                    DataParse.MemCpy(array6, bytes3, num11);
-                    num11 += 4;
+                    byte[] elementBytes = BitConverter.GetBytes(values[k]);
+                    DataParse.MemCpy(rawBytes, elementBytes, rawOffset);
+                    rawOffset += 4;
                 }
-                int num12 = DataParse.GetArrayLengthByAttribute(fieldInfo);
-                num12 = ((num12 <= 1) ? array5.Length : num12);
-                destinationArray = new byte[num12 * 4];
-                            if (array6 != null)
+                int count = DataParse.GetArrayLengthByAttribute(fieldInfo);
+                count = ((count <= 1) ? values.Length : count);
+                destinationArray = new byte[count * 4];
+                            if (rawBytes != null)
                             {
-                                DataParse.MemCpy(destinationArray, array6, 0);
+                                DataParse.MemCpy(destinationArray, rawBytes, 0);
                             }
-                            num2 = 4;
+                            align = 4;
                             break;
             }
         case "Int16[]":
             {
-                short[] array7 = (short[])type.GetField(fieldInfo.Name).GetValue(obj);
-                byte[] array8 = new byte[array7.Length * 2];
-                int num13 = 0;
-                for (int l = 0; l < array7.Length; l++)
+                short[] values = (short[])type.GetField(fieldInfo.Name).GetValue(obj);
+                byte[] rawBytes = new byte[values.Length * 2];
+                int rawOffset = 0;
+                for (int l = 0; l < values.Length; l++)
                 {
-                    byte[] bytes4 = BitConverter.GetBytes(array7[l]);
-                    DataParse.MemCpy(array8, bytes4, num13);
-                    num13 += 2;
+                    byte[] elementBytes = BitConverter.GetBytes(values[l]);
+                    DataParse.MemCpy(rawBytes, elementBytes, rawOffset);
+                    rawOffset += 2;
                 }
-                int num14 = DataParse.GetArrayLengthByAttribute(fieldInfo);
-                num14 = ((num14 <= 1) ? array7.Length : num14);
-                destinationArray = new byte[num14 * 2];
-                            if (array8 != null)
+                int count = DataParse.GetArrayLengthByAttribute(fieldInfo);
+                count = ((count <= 1) ? values.Length : count);
+                destinationArray = new byte[count * 2];
+                            if (rawBytes != null)
                             {
-                                DataParse.MemCpy(destinationArray, array8, 0);
+                                DataParse.MemCpy(destinationArray, rawBytes, 0);
                             }
-                            num2 = 2;
+                            align = 2;
                             break;
             }
         case "UInt16[]":
             {
-                ushort[] array9 = (ushort[])type.GetField(fieldInfo.Name).GetValue(obj);
-                byte[] array10 = new byte[array9.Length * 2];
-                int num15 = 0;
-                for (int m = 0; m < array9.Length; m++)
+                ushort[] values = (ushort[])type.GetField(fieldInfo.Name).GetValue(obj);
+                byte[] rawBytes = new byte[values.Length * 2];
+                int rawOffset = 0;
+                for (int m = 0; m < values.Length; m++)
                 {
-                    byte[] bytes5 = BitConverter.GetBytes(array9[m]);
-                    DataParse.MemCpy(array10, bytes5, num15);
-                    num15 += 2;
+                    byte[] elementBytes = BitConverter.GetBytes(values[m]);
+                    DataParse.MemCpy(rawBytes, elementBytes, rawOffset);
+                    rawOffset += 2;
                 }
-                int num16 = DataParse.GetArrayLengthByAttribute(fieldInfo);
-                num16 = ((num16 <= 1) ? array9.Length : num16);
-                destinationArray = new byte[num16 * 2];
-                            if (array10 != null)
+                int count = DataParse.GetArrayLengthByAttribute(fieldInfo);
+                count = ((count <= 1) ? values.Length : count);
+                destinationArray = new byte[count * 2];
+                            if (rawBytes != null)
                             {
-                                DataParse.MemCpy(destinationArray, array10, 0);
+                                DataParse.MemCpy(destinationArray, rawBytes, 0);
                             }
-                            num2 = 2;
+                            align = 2;
                             break;
             }
         default:
                 // Any type not named in the cases above falls here; a primitive type such as
                 // Boolean or SByte is logged and skipped without writing bytes or advancing the
                 // offset.
-                num2 = 1;
+                align = 1;
                 if (fieldType.IsPrimitive)
                 {
                     Debug.LogError(" 打包错误！！！！   type.Name:" + type.Name);
@@ -222,42 +222,42 @@ public class DataParse
                     // A nested record is serialised recursively; its alignment is that of its
                     // first field, per GetByteAlignNum.
                     destinationArray = DataParse.StructToBytes(type.GetField(fieldInfo.Name).GetValue(obj));
-                    num2 = DataParse.GetByteAlignNum(fieldType);
+                    align = DataParse.GetByteAlignNum(fieldType);
                     break;
                 }
                 Type elementType = fieldType.GetElementType();
                 // Each element of an array of records is aligned to the smaller of the pack value
                 // and the element's first-field alignment. Example: Pack 4 and an element whose
                 // first field is Int64 gives 4.
-                num2 = Math.Min(num4, DataParse.GetByteAlignNum(elementType));
+                align = Math.Min(pack, DataParse.GetByteAlignNum(elementType));
                 int arrayLengthByAttribute = DataParse.GetArrayLengthByAttribute(fieldInfo);
                 int structLength = DataParse.GetStructLength(elementType);
-                Array array11 = (Array)type.GetField(fieldInfo.Name).GetValue(obj);
+                Array records = (Array)type.GetField(fieldInfo.Name).GetValue(obj);
                 // With no sized attribute the array's actual length is used; with a size, the
                 // array must hold at least that many elements or GetValue throws.
-                arrayLengthByAttribute = ((arrayLengthByAttribute <= 1) ? array11.Length : arrayLengthByAttribute);
-                byte[] array12 = new byte[2048];
-                int num17 = 0;
+                arrayLengthByAttribute = ((arrayLengthByAttribute <= 1) ? records.Length : arrayLengthByAttribute);
+                byte[] recordBuffer = new byte[2048];
+                int arrayOffset = 0;
                 for (int n = 0; n < arrayLengthByAttribute; n++)
                 {
                     // Padding is counted relative to the start of the array, not the record. This
                     // matches the outer offset only when the array itself starts aligned, which
                     // the padding after the switch gives.
-                    num3 = num17 % num2;
-                    if (num3 != 0)
+                    remainder = arrayOffset % align;
+                    if (remainder != 0)
                     {
-                        num17 += num2 - num3;
+                        arrayOffset += align - remainder;
                     }
-                    byte[] bytes6 = DataParse.StructToBytes(array11.GetValue(n));
-                    DataParse.MemCpy(array12, bytes6, num17);
-                    // The offset advances by the cached record length, not by bytes6.Length, so
+                    byte[] recordBytes = DataParse.StructToBytes(records.GetValue(n));
+                    DataParse.MemCpy(recordBuffer, recordBytes, arrayOffset);
+                    // The offset advances by the cached record length, not by recordBytes.Length, so
                     // each element takes its declared size even if its serialised bytes are
                     // shorter.
-                    num17 += structLength;
+                    arrayOffset += structLength;
                 }
-                destinationArray = new byte[num17];
-                DataParse.MemCpy(destinationArray, array12, 0, num17);
-                array12 = null;
+                destinationArray = new byte[arrayOffset];
+                DataParse.MemCpy(destinationArray, recordBuffer, 0, arrayOffset);
+                recordBuffer = null;
                 break;
     }
     if (destinationArray == null)
@@ -268,26 +268,26 @@ public class DataParse
     {
         // Shared padding step: the field's alignment is capped at the pack value. Example: offset
         // 5, Int32 field, Pack 4 gives a remainder of 1, so 3 pad bytes and the field starts at 8.
-        num2 = Math.Min(num4, num2);
-        num3 = num % num2;
-        if (num3 != 0)
+        align = Math.Min(pack, align);
+        remainder = offset % align;
+        if (remainder != 0)
         {
-            num += num2 - num3;
+            offset += align - remainder;
         }
-        DataParse.MemCpy(array, destinationArray, num);
-        num += destinationArray.Length;
+        DataParse.MemCpy(buffer, destinationArray, offset);
+        offset += destinationArray.Length;
     }
             }
 				// The record length is rounded up to a multiple of Pack. Example: 9 bytes with
 				// Pack 4 becomes 12; with Pack 1 there is no change.
-				num3 = num % num4;
-				if (num3 != 0)
+				remainder = offset % pack;
+				if (remainder != 0)
 				{
-						num += num4 - num3;
+						offset += pack - remainder;
 				}
-				byte[] array13 = new byte[num];
-				Array.Copy (array, array13, array13.Length);
-				return array13;
+				byte[] result = new byte[offset];
+				Array.Copy (buffer, result, result.Length);
+				return result;
 		}
 
 		/// <summary>
@@ -342,11 +342,11 @@ public class DataParse
 			// Requires a parameterless constructor; for value types the result is a boxed struct
 			// that the SetValue calls below mutate in place.
 			object obj = Activator.CreateInstance (type);
-			int num = 0;
-			int num2 = 0;
-			int num3 = 0;
-			bool flag = type.StructLayoutAttribute.Pack > 1 && type.StructLayoutAttribute.Value == LayoutKind.Sequential;
-			int num4 = (!flag) ? 1 : type.StructLayoutAttribute.Pack;
+			int offset = 0;
+			int align = 0;
+			int remainder = 0;
+			bool isPacked = type.StructLayoutAttribute.Pack > 1 && type.StructLayoutAttribute.Value == LayoutKind.Sequential;
+			int pack = (!isPacked) ? 1 : type.StructLayoutAttribute.Pack;
 			System.Reflection.FieldInfo[] fields = type.GetFields ();
 			for (int i = 0; i < fields.Length; i++) {
 				System.Reflection.FieldInfo fieldInfo = fields [i];
@@ -355,152 +355,152 @@ public class DataParse
 				string name = fieldType.Name;
 				switch (name) {
 				case "Int32":
-					num2 = Math.Min (num4, 4);
-					num3 = num % num2;
-					if (num3 != 0) {
-						num += num2 - num3;
+					align = Math.Min (pack, 4);
+					remainder = offset % align;
+					if (remainder != 0) {
+						offset += align - remainder;
 					}
-					value = BitConverter.ToInt32 (receiveData, num);
-					num += 4;
+					value = BitConverter.ToInt32 (receiveData, offset);
+					offset += 4;
 
 
 					type.GetField (fieldInfo.Name).SetValue (obj, value);
 					break;
 				case "UInt32":
-					num2 = Math.Min (num4, 4);
-					num3 = num % num2;
-					if (num3 != 0) {
-						num += num2 - num3;
+					align = Math.Min (pack, 4);
+					remainder = offset % align;
+					if (remainder != 0) {
+						offset += align - remainder;
 					}
-					value = BitConverter.ToUInt32 (receiveData, num);
-					num += 4;
+					value = BitConverter.ToUInt32 (receiveData, offset);
+					offset += 4;
 					type.GetField (fieldInfo.Name).SetValue (obj, value);
 					break;
 				case "Single":
-					num2 = Math.Min (num4, 4);
-					num3 = num % num2;
-					if (num3 != 0) {
-						num += num2 - num3;
+					align = Math.Min (pack, 4);
+					remainder = offset % align;
+					if (remainder != 0) {
+						offset += align - remainder;
 					}
-					value = BitConverter.ToSingle (receiveData, num);
-					num += 4;
+					value = BitConverter.ToSingle (receiveData, offset);
+					offset += 4;
 					type.GetField (fieldInfo.Name).SetValue (obj, value);
 					break;
 				case "Byte":
 					// Bytes have alignment 1, so no padding is applied before them.
-					value = receiveData [num];
-					num++;
+					value = receiveData [offset];
+					offset++;
 					type.GetField (fieldInfo.Name).SetValue (obj, value);
 					break;
 				case "Int16":
-					num2 = Math.Min (num4, 2);
-					num3 = num % num2;
-					if (num3 != 0) {
-						num += num2 - num3;
+					align = Math.Min (pack, 2);
+					remainder = offset % align;
+					if (remainder != 0) {
+						offset += align - remainder;
 					}
-					value = BitConverter.ToInt16 (receiveData, num);
-					num += 2;
+					value = BitConverter.ToInt16 (receiveData, offset);
+					offset += 2;
 					type.GetField (fieldInfo.Name).SetValue (obj, value);
 					break;
 				case "UInt16":
-					num2 = Math.Min (num4, 2);
-					num3 = num % num2;
-					if (num3 != 0) {
-						num += num2 - num3;
+					align = Math.Min (pack, 2);
+					remainder = offset % align;
+					if (remainder != 0) {
+						offset += align - remainder;
 					}
-					value = BitConverter.ToUInt16 (receiveData, num);
-					num += 2;
+					value = BitConverter.ToUInt16 (receiveData, offset);
+					offset += 2;
 					type.GetField (fieldInfo.Name).SetValue (obj, value);
 					break;
 				case "Char":
-					num2 = Math.Min (num4, 2);
-					num3 = num % num2;
-					if (num3 != 0) {
-						num += num2 - num3;
+					align = Math.Min (pack, 2);
+					remainder = offset % align;
+					if (remainder != 0) {
+						offset += align - remainder;
 					}
-					value = BitConverter.ToChar (receiveData, num);
-					num += 2;
+					value = BitConverter.ToChar (receiveData, offset);
+					offset += 2;
 					type.GetField (fieldInfo.Name).SetValue (obj, value);
 					break;
 				case "UInt64":
-					num2 = Math.Min (num4, 8);
-					num3 = num % num2;
-					if (num3 != 0) {
-						num += num2 - num3;
+					align = Math.Min (pack, 8);
+					remainder = offset % align;
+					if (remainder != 0) {
+						offset += align - remainder;
 					}
-					value = BitConverter.ToUInt64 (receiveData, num);
-					num += 8;
+					value = BitConverter.ToUInt64 (receiveData, offset);
+					offset += 8;
 
 					type.GetField (fieldInfo.Name).SetValue (obj, value);
 					break;
 				case "Int64":
-					num2 = Math.Min (num4, 8);
-					num3 = num % num2;
-					if (num3 != 0) {
-						num += num2 - num3;
+					align = Math.Min (pack, 8);
+					remainder = offset % align;
+					if (remainder != 0) {
+						offset += align - remainder;
 					}
-					value = BitConverter.ToInt64 (receiveData, num);
-					num += 8;
+					value = BitConverter.ToInt64 (receiveData, offset);
+					offset += 8;
 					type.GetField (fieldInfo.Name).SetValue (obj, value);
 					break;
 				case "Double":
-					num2 = Math.Min (num4, 8);
-					num3 = num % num2;
-					if (num3 != 0) {
-						num += num2 - num3;
+					align = Math.Min (pack, 8);
+					remainder = offset % align;
+					if (remainder != 0) {
+						offset += align - remainder;
 					}
-					value = BitConverter.ToDouble (receiveData, num);
-					num += 8;
+					value = BitConverter.ToDouble (receiveData, offset);
+					offset += 8;
 					type.GetField (fieldInfo.Name).SetValue (obj, value);
 					break;
 				case "Byte[]":
                 {
 						int arrayLengthByAttribute = DataParse.GetArrayLengthByAttribute (fieldInfo);
-						byte[] array;
+						byte[] bytes;
 						// An unsized byte array swallows every remaining byte, so it must be the
 						// last field; anything after it reads past the end.
 						if (arrayLengthByAttribute <= 1) {
-							int num5 = receiveData.Length - num;
-							array = new byte[num5];
-							Array.Copy (receiveData, num, array, 0, num5);
-							num += num5;
+							int remaining = receiveData.Length - offset;
+							bytes = new byte[remaining];
+							Array.Copy (receiveData, offset, bytes, 0, remaining);
+							offset += remaining;
 						} else {
-								array = new byte [arrayLengthByAttribute];
+								bytes = new byte [arrayLengthByAttribute];
 								for(int j = 0;j < arrayLengthByAttribute;j++)
 								{
-									array[j] = receiveData[num];
-									num++;
+									bytes[j] = receiveData[offset];
+									offset++;
 								}
 							}
-						type.GetField(fieldInfo.Name).SetValue(obj, array);
+						type.GetField(fieldInfo.Name).SetValue(obj, bytes);
 						break;
             }
         case "Byte[][]":
             {
                 int arrayLengthByAttribute = DataParse.GetArrayLengthByAttribute(fieldInfo);
-                int arrayLength = SystemManager.ReturnFrontValueInShort((short)arrayLengthByAttribute);
-                int num6 = SystemManager.ReturnBackValueInShort((short)arrayLengthByAttribute);
-                byte[][] array2 = new byte[arrayLength][];
-                for(int j = 0;j < arrayLength;j++)
+                int rowCount = SystemManager.ReturnFrontValueInShort((short)arrayLengthByAttribute);
+                int rowLength = SystemManager.ReturnBackValueInShort((short)arrayLengthByAttribute);
+                byte[][] grid = new byte[rowCount][];
+                for(int j = 0;j < rowCount;j++)
                 {
-                    byte[] array3 = new byte[num6];
-                    for(int k = 0;k < num6;k++)
+                    byte[] row = new byte[rowLength];
+                    for(int k = 0;k < rowLength;k++)
                     {
-                        array3[k] = receiveData[num];
-                        num++;
+                        row[k] = receiveData[offset];
+                        offset++;
                     }
-                    array2[j] = array3;
+                    grid[j] = row;
                 }
-                type.GetField(fieldInfo.Name).SetValue(obj, array2);
+                type.GetField(fieldInfo.Name).SetValue(obj, grid);
                 break;
             }
         case "Int32[]":
             {
-                num2 = Math.Min(num4, 4);
-                num3 = num % num2;
-                if (num3 != 0)
+                align = Math.Min(pack, 4);
+                remainder = offset % align;
+                if (remainder != 0)
                 {
-                    num += num2 - num3;
+                    offset += align - remainder;
                 }
                 int arrayLengthByAttribute = DataParse.GetArrayLengthByAttribute(fieldInfo);
                 // An unsized numeric array takes as many whole elements as remain in the buffer,
@@ -508,13 +508,13 @@ public class DataParse
                 // left and Int32 elements gives 2 values.
                 if (arrayLengthByAttribute <= 1)
                 {
-                    int num7 = receiveData.Length - num;
+                    int num7 = receiveData.Length - offset;
                     int num8 = num7 / 4;
                     int[] array4 = new int[num8];
                     for (int j = 0; j < num8; j++)
                     {
-                        array4[j] = BitConverter.ToInt32(receiveData, num);
-                        num += 4;
+                        array4[j] = BitConverter.ToInt32(receiveData, offset);
+                        offset += 4;
                     }
                     type.GetField(fieldInfo.Name).SetValue(obj, array4);
                     break;
@@ -524,30 +524,30 @@ public class DataParse
                 int[] array5 = new int[arrayLengthByAttribute];
                 for (int j = 0; j < arrayLengthByAttribute; j++)
                 {
-                    array5[j] = BitConverter.ToInt32(receiveData, num);
-                    num += 4;
+                    array5[j] = BitConverter.ToInt32(receiveData, offset);
+                    offset += 4;
                 }
                 type.GetField(fieldInfo.Name).SetValue(obj, array5);
                 break;
             }
         case "UInt32[]":
             {
-                num2 = Math.Min(num4, 4);
-                num3 = num % num2;
-                if (num3 != 0)
+                align = Math.Min(pack, 4);
+                remainder = offset % align;
+                if (remainder != 0)
                 {
-                    num += num2 - num3;
+                    offset += align - remainder;
                 }
                 int arrayLengthByAttribute = DataParse.GetArrayLengthByAttribute(fieldInfo);
                 if (arrayLengthByAttribute <= 1)
                 {
-                    int num9 = receiveData.Length - num;
+                    int num9 = receiveData.Length - offset;
                     int num10 = num9 / 4;
                     uint[] array6 = new uint[num10];
                     for (int j = 0; j < num10; j++)
                     {
-                        array6[j] = BitConverter.ToUInt32(receiveData, num);
-                        num += 4;
+                        array6[j] = BitConverter.ToUInt32(receiveData, offset);
+                        offset += 4;
                     }
                     type.GetField(fieldInfo.Name).SetValue(obj, array6);
                     break;
@@ -555,30 +555,30 @@ public class DataParse
                 uint[] array7 = new uint[arrayLengthByAttribute];
                 for (int j = 0; j < arrayLengthByAttribute; j++)
                 {
-                    array7[j] = BitConverter.ToUInt32(receiveData, num);
-                    num += 4;
+                    array7[j] = BitConverter.ToUInt32(receiveData, offset);
+                    offset += 4;
                 }
                 type.GetField(fieldInfo.Name).SetValue(obj, array7);
                 break;
             }
         case "Int16[]":
             {
-                num2 = Math.Min(num4, 2);
-                num3 = num % num2;
-                if (num3 != 0)
+                align = Math.Min(pack, 2);
+                remainder = offset % align;
+                if (remainder != 0)
                 {
-                    num += num2 - num3;
+                    offset += align - remainder;
                 }
                 int arrayLengthByAttribute = DataParse.GetArrayLengthByAttribute(fieldInfo);
                 if (arrayLengthByAttribute <= 1)
                 {
-                    int num11 = receiveData.Length - num;
+                    int num11 = receiveData.Length - offset;
                     int num12 = num11 / 2;
                     short[] array8 = new short[num12];
                     for (int j = 0; j < num12; j++)
                     {
-                        array8[j] = BitConverter.ToInt16(receiveData, num);
-                        num += 2;
+                        array8[j] = BitConverter.ToInt16(receiveData, offset);
+                        offset += 2;
                     }
                     type.GetField(fieldInfo.Name).SetValue(obj, array8);
                     break;
@@ -586,30 +586,30 @@ public class DataParse
                 short[] array9 = new short[arrayLengthByAttribute];
                 for (int j = 0; j < arrayLengthByAttribute; j++)
                 {
-                    array9[j] = BitConverter.ToInt16(receiveData, num);
-                    num += 2;
+                    array9[j] = BitConverter.ToInt16(receiveData, offset);
+                    offset += 2;
                 }
                 type.GetField(fieldInfo.Name).SetValue(obj, array9);
                 break;
             }
         case "UInt16[]":
             {
-                num2 = Math.Min(num4, 2);
-                num3 = num % num2;
-                if (num3 != 0)
+                align = Math.Min(pack, 2);
+                remainder = offset % align;
+                if (remainder != 0)
                 {
-                    num += num2 - num3;
+                    offset += align - remainder;
                 }
                 int arrayLengthByAttribute = DataParse.GetArrayLengthByAttribute(fieldInfo);
                 if (arrayLengthByAttribute <= 1)
                 {
-                    int num13 = receiveData.Length - num;
+                    int num13 = receiveData.Length - offset;
                     int num14 = num13 / 2;
                     ushort[] array10 = new ushort[num14];
                     for (int j = 0; j < num14; j++)
                     {
-                        array10[j] = BitConverter.ToUInt16(receiveData, num);
-                        num += 2;
+                        array10[j] = BitConverter.ToUInt16(receiveData, offset);
+                        offset += 2;
                     }
                     type.GetField(fieldInfo.Name).SetValue(obj, array10);
                     break;
@@ -617,30 +617,30 @@ public class DataParse
                 ushort[] array11 = new ushort[arrayLengthByAttribute];
                 for (int j = 0; j < arrayLengthByAttribute; j++)
                 {
-                    array11[j] = BitConverter.ToUInt16(receiveData, num);
-                    num += 2;
+                    array11[j] = BitConverter.ToUInt16(receiveData, offset);
+                    offset += 2;
                 }
                 type.GetField(fieldInfo.Name).SetValue(obj, array11);
                 break;
             }
         case "Char[]":
             {
-                num2 = Math.Min(num4, 2);
-                num3 = num % num2;
-                if (num3 != 0)
+                align = Math.Min(pack, 2);
+                remainder = offset % align;
+                if (remainder != 0)
                 {
-                    num += num2 - num3;
+                    offset += align - remainder;
                 }
                 int arrayLengthByAttribute = DataParse.GetArrayLengthByAttribute(fieldInfo);
                 if (arrayLengthByAttribute <= 1)
                 {
-                    int num15 = receiveData.Length - num;
+                    int num15 = receiveData.Length - offset;
                     int num16 = num15 / 2;
                     char[] array12 = new char[num16];
                     for (int j = 0; j < num16; j++)
                     {
-                        array12[j] = BitConverter.ToChar(receiveData, num);
-                        num += 2;
+                        array12[j] = BitConverter.ToChar(receiveData, offset);
+                        offset += 2;
                     }
                     type.GetField(fieldInfo.Name).SetValue(obj, array12);
                     break;
@@ -648,30 +648,30 @@ public class DataParse
                 char[] array13 = new char[arrayLengthByAttribute];
                 for (int j = 0; j < arrayLengthByAttribute; j++)
                 {
-                    array13[j] = BitConverter.ToChar(receiveData, num);
-                    num += 2;
+                    array13[j] = BitConverter.ToChar(receiveData, offset);
+                    offset += 2;
                 }
                 type.GetField(fieldInfo.Name).SetValue(obj, array13);
                 break;
             }
         case "Int64[]":
             {
-                num2 = Math.Min(num4, 8);
-                num3 = num % num2;
-                if (num3 != 0)
+                align = Math.Min(pack, 8);
+                remainder = offset % align;
+                if (remainder != 0)
                 {
-                    num += num2 - num3;
+                    offset += align - remainder;
                 }
                 int arrayLengthByAttribute = DataParse.GetArrayLengthByAttribute(fieldInfo);
                 if (arrayLengthByAttribute <= 1)
                 {
-                    int num17 = receiveData.Length - num;
+                    int num17 = receiveData.Length - offset;
                     int num18 = num17 / 8;
                     long[] array14 = new long[num18];
                     for (int j = 0; j < num18; j++)
                     {
-                        array14[j] = BitConverter.ToInt64(receiveData, num);
-                        num += 8;
+                        array14[j] = BitConverter.ToInt64(receiveData, offset);
+                        offset += 8;
                     }
                     type.GetField(fieldInfo.Name).SetValue(obj, array14);
                     break;
@@ -679,30 +679,30 @@ public class DataParse
                 long[] array15 = new long[arrayLengthByAttribute];
                 for (int j = 0; j < arrayLengthByAttribute; j++)
                 {
-                    array15[j] = BitConverter.ToInt64(receiveData, num);
-                    num += 8;
+                    array15[j] = BitConverter.ToInt64(receiveData, offset);
+                    offset += 8;
                 }
                 type.GetField(fieldInfo.Name).SetValue(obj, array15);
                 break;
             }
         case "UInt64[]":
             {
-                num2 = Math.Min(num4, 8);
-                num3 = num % num2;
-                if (num3 != 0)
+                align = Math.Min(pack, 8);
+                remainder = offset % align;
+                if (remainder != 0)
                 {
-                    num += num2 - num3;
+                    offset += align - remainder;
                 }
                 int arrayLengthByAttribute = DataParse.GetArrayLengthByAttribute(fieldInfo);
                 if (arrayLengthByAttribute <= 1)
                 {
-                    int num19 = receiveData.Length - num;
+                    int num19 = receiveData.Length - offset;
                     int num20 = num19 / 8;
                     ulong[] array16 = new ulong[num20];
                     for (int j = 0; j < num20; j++)
                     {
-                        array16[j] = BitConverter.ToUInt64(receiveData, num);
-                        num += 8;
+                        array16[j] = BitConverter.ToUInt64(receiveData, offset);
+                        offset += 8;
                     }
                     type.GetField(fieldInfo.Name).SetValue(obj, array16);
                     break;
@@ -710,8 +710,8 @@ public class DataParse
                 ulong[] array17 = new ulong[arrayLengthByAttribute];
                 for (int j = 0; j < arrayLengthByAttribute; j++)
                 {
-                    array17[j] = BitConverter.ToUInt64(receiveData, num);
-                    num += 8;
+                    array17[j] = BitConverter.ToUInt64(receiveData, offset);
+                    offset += 8;
                 }
                 type.GetField(fieldInfo.Name).SetValue(obj, array17);
                 break;
@@ -721,46 +721,46 @@ public class DataParse
                 {
                     if (!fieldType.HasElementType)
                     {
-                        num2 = Math.Min(num4, DataParse.GetByteAlignNum(fieldType));
-                        num3 = num % num2;
-                        if (num3 != 0)
+                        align = Math.Min(pack, DataParse.GetByteAlignNum(fieldType));
+                        remainder = offset % align;
+                        if (remainder != 0)
                         {
-                            num += num2 - num3;
+                            offset += align - remainder;
                         }
                         // A nested record is cut out at its cached length and decoded recursively,
                         // so its errors are logged with the nested type's name before propagating.
                         int structLength = DataParse.GetStructLength(fieldType);
-                        byte[] array18 = new byte[structLength];
-                        Array.Copy(receiveData, num, array18, 0, structLength);
-                        value = DataParse.BytesToStruct(array18, fieldType);
-                        num += structLength;
+                        byte[] recordBytes = new byte[structLength];
+                        Array.Copy(receiveData, offset, recordBytes, 0, structLength);
+                        value = DataParse.BytesToStruct(recordBytes, fieldType);
+                        offset += structLength;
                         type.GetField(fieldInfo.Name).SetValue(obj, value);
                         break;
                     }
                     else
                     {
                         Type elementType = fieldType.GetElementType();
-                        num2 = Math.Min(num4, DataParse.GetByteAlignNum(elementType));
+                        align = Math.Min(pack, DataParse.GetByteAlignNum(elementType));
                         int structLength = DataParse.GetStructLength(elementType);
                         // Arrays of records are always read at the attribute count, which can be
                         // 0. Unlike serialising, there is no fallback to the remaining length.
                         int arrayLengthByAttribute = DataParse.GetArrayLengthByAttribute(fieldInfo);
-                        Array array19 = Array.CreateInstance(elementType, arrayLengthByAttribute);
+                        Array records = Array.CreateInstance(elementType, arrayLengthByAttribute);
                         for(int j = 0;j < arrayLengthByAttribute;j++)
                         {
-                            num3 = num % num2;
-                            if (num3 != 0)
+                            remainder = offset % align;
+                            if (remainder != 0)
                             {
-                                num += num2 - num3;
+                                offset += align - remainder;
                             }
-                            byte[] array20 = new byte[structLength];
-                            Array.Copy(receiveData, num, array20, 0, structLength);
-                            value = DataParse.BytesToStruct(array20, elementType);
-                            array19.SetValue(value, j);
-                            num += structLength;
+                            byte[] recordBytes = new byte[structLength];
+                            Array.Copy(receiveData, offset, recordBytes, 0, structLength);
+                            value = DataParse.BytesToStruct(recordBytes, elementType);
+                            records.SetValue(value, j);
+                            offset += structLength;
                         }
                         
-                        type.GetField(fieldInfo.Name).SetValue(obj, array19);
+                        type.GetField(fieldInfo.Name).SetValue(obj, records);
                         break;
                     }
                     
@@ -807,80 +807,80 @@ public class DataParse
             return DataParse.m_dicStructLength[type.Name];
         }
         System.Reflection.FieldInfo[] fields = type.GetFields();
-        bool flag = type.StructLayoutAttribute.Pack > 1 && type.StructLayoutAttribute.Value == LayoutKind.Sequential;
-        int num = flag ? type.StructLayoutAttribute.Pack : 1;
-        int num2 = 0;
-        int num3 = 0;
-        // num4 is the alignment of the current field; num3 is the running offset; num is the pack
+        bool isPacked = type.StructLayoutAttribute.Pack > 1 && type.StructLayoutAttribute.Value == LayoutKind.Sequential;
+        int pack = isPacked ? type.StructLayoutAttribute.Pack : 1;
+        int fieldLength = 0;
+        int offset = 0;
+        // align is the alignment of the current field; offset is the running offset; pack is the pack
         // value.
-        int num4 = 1;
-        int num5 = 0;
+        int align = 1;
+        int remainder = 0;
         for(int i = 0;i < fields.Length;i++)
         {
             System.Reflection.FieldInfo fieldInfo = fields[i];
             Type fieldType = fieldInfo.FieldType;
             int arrayLengthByAttribute = 0;
-            num2 = 0;
+            fieldLength = 0;
             string name = fieldType.Name;
             switch (name)
             {
                 case "Int32":
                 case "UInt32":
                 case "Single":
-                    num2 = 4;
-                    num4 = 4;
+                    fieldLength = 4;
+                    align = 4;
                     break;
                 case "Byte":
-                    num2 = 1;
-                    num4 = 1;
+                    fieldLength = 1;
+                    align = 1;
                     break;
                 case "Int16":
                 case "UInt16":
                 case "Char":
-                    num2 = 2;
-                    num4 = 2;
+                    fieldLength = 2;
+                    align = 2;
                     break;
                 case "Int64":
                 case "UInt64":
                 case "Double":
-                    num2 = 8;
-                    num4 = 8;
+                    fieldLength = 8;
+                    align = 8;
                     break;
                 case "Byte[]":
                 {
                     int num6 = DataParse.GetArrayLengthByAttribute(fieldInfo);
                     // An unsized byte array counts as 0 bytes here, although serialising writes
                     // its full contents.
-                    num2 = num6;
-                    num4 = 1;
+                    fieldLength = num6;
+                    align = 1;
                     break;
                 }
                 case "Int32[]":
                 case "UInt32[]":
                     arrayLengthByAttribute = DataParse.GetArrayLengthByAttribute(fieldInfo);
-                    num2 = arrayLengthByAttribute * 4;
-                    num4 = 4;
+                    fieldLength = arrayLengthByAttribute * 4;
+                    align = 4;
                     break;
                 case "Int16[]":
                 case "UInt16[]":
                 case "Char[]":
                     arrayLengthByAttribute = DataParse.GetArrayLengthByAttribute(fieldInfo);
-                    num2 = arrayLengthByAttribute * 2;
-                    num4 = 2;
+                    fieldLength = arrayLengthByAttribute * 2;
+                    align = 2;
                     break;
                 case "Int64[]":
                 case "UInt64[]":
                     arrayLengthByAttribute = DataParse.GetArrayLengthByAttribute(fieldInfo);
-                    num2 = arrayLengthByAttribute * 8;
-                    num4 = 8;
+                    fieldLength = arrayLengthByAttribute * 8;
+                    align = 8;
                     break;
                 case "Byte[][]":
                     {
-                        int num7 = DataParse.GetArrayLengthByAttribute(fieldInfo);
-                        int num8 = SystemManager.ReturnFrontValueInShort((short)num7);
-                        int num9 = SystemManager.ReturnBackValueInShort((short)num7);
-                        num2 = num8 * num9;
-                        num4 = 1;
+                        int packedSize = DataParse.GetArrayLengthByAttribute(fieldInfo);
+                        int rowCount = SystemManager.ReturnFrontValueInShort((short)packedSize);
+                        int rowLength = SystemManager.ReturnBackValueInShort((short)packedSize);
+                        fieldLength = rowCount * rowLength;
+                        align = 1;
                         break;
                     }
                 default:
@@ -888,55 +888,55 @@ public class DataParse
                     {
                         if (!fieldType.HasElementType)
                         {
-                            num4 = Math.Min(num, DataParse.GetByteAlignNum(fieldType));
-                            num5 = num3 % num4;
-                            if (num5 != 0)
+                            align = Math.Min(pack, DataParse.GetByteAlignNum(fieldType));
+                            remainder = offset % align;
+                            if (remainder != 0)
                             {
-                                num3 += num4 - num5;
+                                offset += align - remainder;
                             }
-                            num2 = DataParse.GetStructLength(fieldType);
+                            fieldLength = DataParse.GetStructLength(fieldType);
                         }
                         else
                         {
                             Type elementType = fieldType.GetElementType();
-                            num4 = Math.Min(num, DataParse.GetByteAlignNum(elementType));
-                            num5 = num3 % num4;
-                            if (num5 != 0)
+                            align = Math.Min(pack, DataParse.GetByteAlignNum(elementType));
+                            remainder = offset % align;
+                            if (remainder != 0)
                             {
                                 // The array starts aligned, as StructToBytes writes it.
-                                num3 += num4 - num5;
+                                offset += align - remainder;
                             }
                             arrayLengthByAttribute = DataParse.GetArrayLengthByAttribute(fieldInfo);
-                            num2 = arrayLengthByAttribute * DataParse.GetStructLength(elementType);
+                            fieldLength = arrayLengthByAttribute * DataParse.GetStructLength(elementType);
                         }
                     }
                     else
                     {
                         global::UnityEngine.Debug.LogError(" 获取类型的长度错误！！  type.Name:" + type.Name + "  fieldType.Name:" + fieldType.Name);
-                        num2 = 0;
+                        fieldLength = 0;
                     }
-                    // Overwriting num4 with 1 makes the shared step below a no-op for nested
+                    // Overwriting align with 1 makes the shared step below a no-op for nested
                     // records and record arrays, leaving only the padding applied inside this
                     // branch.
-                    num4 = 1;
+                    align = 1;
                     break;
             }
-            num4 = Math.Min(num, num4);
-            num5 = num3 % num4;
-            if (num5 != 0)
+            align = Math.Min(pack, align);
+            remainder = offset % align;
+            if (remainder != 0)
             {
-                num3 += num4 - num5;
+                offset += align - remainder;
             }
-            num3 += num2;
+            offset += fieldLength;
         }
         // The total is rounded up to a multiple of Pack, as in StructToBytes, so the two sizes
         // agree for fixed-size records.
-        num5 = num3 % num;
-        if (num5 != 0)
+        remainder = offset % pack;
+        if (remainder != 0)
         {
-            num3 += num - num5;
+            offset += pack - remainder;
         }
-        int num10 = num3;
+        int num10 = offset;
         // Recursive calls for nested types may already have added this name, so the key is checked
         // again before adding to avoid a duplicate-key exception.
         if (!DataParse.m_dicStructLength.ContainsKey(type.Name))
