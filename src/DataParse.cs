@@ -43,8 +43,7 @@ public class DataParse
 						System.Reflection.FieldInfo fieldInfo = fields [i];
 						Type fieldType = fieldInfo.FieldType;
 						byte[] destinationArray = null;
-						string name = fieldType.Name;
-						switch (name) {
+						switch (fieldType.Name) {
 								case "Int32":
 							destinationArray = BitConverter.GetBytes ((int)type.GetField (fieldInfo.Name).GetValue (obj));
 								align = 4;
@@ -352,8 +351,7 @@ public class DataParse
 				System.Reflection.FieldInfo fieldInfo = fields [i];
 				Type fieldType = fieldInfo.FieldType;
 				object value;
-				string name = fieldType.Name;
-				switch (name) {
+				switch (fieldType.Name) {
 				case "Int32":
 					align = Math.Min (pack, 4);
 					remainder = offset % align;
@@ -787,7 +785,7 @@ public class DataParse
         {
             byte[] array2 = new byte[structLength];
             Array.Copy(receiveData, start, array2, 0, structLength);
-            array[i] = (T)((object)DataParse.BytesToStruct(array2, elementType));
+            array[i] = (T)DataParse.BytesToStruct(array2, elementType);
             start += structLength;
         }
         return array;
@@ -821,8 +819,7 @@ public class DataParse
             Type fieldType = fieldInfo.FieldType;
             int arrayLengthByAttribute = 0;
             fieldLength = 0;
-            string name = fieldType.Name;
-            switch (name)
+            switch (fieldType.Name)
             {
                 case "Int32":
                 case "UInt32":
@@ -848,10 +845,9 @@ public class DataParse
                     break;
                 case "Byte[]":
                 {
-                    int num6 = DataParse.GetArrayLengthByAttribute(fieldInfo);
                     // An unsized byte array counts as 0 bytes here, although serialising writes
                     // its full contents.
-                    fieldLength = num6;
+                    fieldLength = DataParse.GetArrayLengthByAttribute(fieldInfo);
                     align = 1;
                     break;
                 }
@@ -912,7 +908,7 @@ public class DataParse
                     }
                     else
                     {
-                        global::UnityEngine.Debug.LogError(" 获取类型的长度错误！！  type.Name:" + type.Name + "  fieldType.Name:" + fieldType.Name);
+                        Debug.LogError(" 获取类型的长度错误！！  type.Name:" + type.Name + "  fieldType.Name:" + fieldType.Name);
                         fieldLength = 0;
                     }
                     // Overwriting align with 1 makes the shared step below a no-op for nested
@@ -936,19 +932,17 @@ public class DataParse
         {
             offset += pack - remainder;
         }
-        int num10 = offset;
         // Recursive calls for nested types may already have added this name, so the key is checked
         // again before adding to avoid a duplicate-key exception.
         if (!DataParse.m_dicStructLength.ContainsKey(type.Name))
         {
-            DataParse.m_dicStructLength.Add(type.Name, num10);
+            DataParse.m_dicStructLength.Add(type.Name, offset);
         }
-        return num10;
+        return offset;
     }
     public static T BytesToStruct<T>(byte[] receiveData) where T : struct
     {
-        Type typeFromHandle = typeof(T);
-        return (T)((object)DataParse.BytesToStruct(receiveData, typeFromHandle));
+        return (T)DataParse.BytesToStruct(receiveData, typeof(T));
     }
     /// <summary>
     /// Splits data at dataLength: it returns the first dataLength bytes and puts the rest in msg.
