@@ -1029,7 +1029,7 @@ public class DataParse
         return array2;
     }
     /// <summary>
-    /// Reads the element count from MyTypeAttribute.Pet, returning 0 when the field carries no such
+    /// Reads the element count from MyTypeAttribute.ArrayLength, returning 0 when the field carries no such
     /// attribute. Callers treat 0 and 1 alike as unsized.
     /// </summary>
     private static int GetArrayLengthByAttribute(System.Reflection.MemberInfo mi)
@@ -1040,7 +1040,7 @@ public class DataParse
         {
             if (customAttributes[i].GetType() == typeof(MyTypeAttribute))
             {
-                result = (customAttributes[i] as MyTypeAttribute).Pet;
+                result = (customAttributes[i] as MyTypeAttribute).ArrayLength;
                 break;
             }
         }

@@ -21,19 +21,19 @@ public struct POINT
 }
 
 /// <summary>
-/// Attribute carrying one integer, which Pet can read and write.
+/// Attribute carrying one integer, which ArrayLength can read and write.
 /// </summary>
 public class MyTypeAttribute : System.Attribute
 {
-    protected int m_thePet;
-    public MyTypeAttribute(int pet)
+    protected int m_arrayLength;
+    public MyTypeAttribute(int arrayLength)
     {
-        m_thePet = pet;
+        m_arrayLength = arrayLength;
     }
-    public int Pet
+    public int ArrayLength
     {
-        get { return m_thePet; }
-        set { m_thePet = value; }
+        get { return m_arrayLength; }
+        set { m_arrayLength = value; }
     }
 }
 
