@@ -1100,8 +1100,8 @@ public class DataParse
     /// </summary>
     public static void TwoArrayToArray<T>(T[][] sou, T[] des, int m, int n)
     {
-        int num = Math.Min(m * n, des.Length);
-        for(int i = 0;i < num;i++)
+        int count = Math.Min(m * n, des.Length);
+        for(int i = 0;i < count;i++)
         {
             T[] row = (i / n < sou.Length) ? sou[i / n] : null;
             if (row != null && i % n < row.Length)
@@ -1115,7 +1115,6 @@ public class DataParse
     /// </summary>
     public static T[][] ArrayToTwoArray<T>(T[] sou, int m, int n)
     {
-        int num = sou.Length;
         T[][] array = new T[m][];
         for(int i = 0;i < m;i++)
         {
