@@ -6,13 +6,13 @@ public class GameModleType
     /// <summary>
     /// The m o d l e_ common
     /// </summary>
-    public static int MODLE_COMMON = 1;
+    public const int MODLE_COMMON = 1;
     /// <summary>
     /// The m o d l e_ memory
     /// </summary>
-    public static int MODLE_MEMORY = 3;
+    public const int MODLE_MEMORY = 3;
     /// <summary>
     /// The m o d l e_ color
     /// </summary>
-	public static int MODLE_COLOR = 2;
+	public const int MODLE_COLOR = 2;
 }

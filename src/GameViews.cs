@@ -211,7 +211,7 @@ public class GameViews : MonoBehaviour
 					isFirstIce ();
 				}
 				switch (m_GameModleType) {
-				case 1:
+				case GameModleType.MODLE_COMMON:
 					if (m_UseTime < m_GameTime) {
 						m_TimeSlider.fillAmount = 1f - m_UseTime / m_GameTime;
 					} else {
@@ -219,7 +219,7 @@ public class GameViews : MonoBehaviour
 						LostGame ();
 					}
 					break;
-				case 2:
+				case GameModleType.MODLE_COLOR:
 					if (m_UseTime < m_GameTime) {
 						m_TimeSlider.fillAmount = 1f - m_UseTime / m_GameTime;
 					} else {
@@ -229,7 +229,7 @@ public class GameViews : MonoBehaviour
 					break;
 				// Memory mode has two phases: phase 1 is a 30 second viewing period, then the
 				// timer resets and phase 2 runs the normal 40 second search.
-				case 3:
+				case GameModleType.MODLE_MEMORY:
 					if (m_MemoryType == 1) {
 						if (m_UseTime < m_GameMemoryTime) {
 							m_TimeSlider.fillAmount = 1f - m_UseTime / m_GameMemoryTime;
@@ -766,7 +766,7 @@ public class GameViews : MonoBehaviour
 			yield return new WaitForSeconds (1f);
 			// No idle time counts during the memory viewing phase; after 14 idle seconds the hint
 			// tip shows and the count restarts.
-			if (m_GameModleType == 3 && m_MemoryType == 1) {
+			if (m_GameModleType == GameModleType.MODLE_MEMORY && m_MemoryType == 1) {
 				continue;
 			}
 			m_NoFindTime += 1;

@@ -22,7 +22,7 @@ public class ThemeViews : MonoBehaviour
     public GameObject m_MemoryBtn;
     public GameObject m_ColorBtn;
 
-    private int m_Model = 1;
+    private int m_Model = GameModleType.MODLE_COMMON;
     private InfoDefine m_ThisThemeInfo;
 
     private Dictionary<int, GameObject> m_GameObjectDir = new Dictionary<int, GameObject>();
