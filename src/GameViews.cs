@@ -163,11 +163,11 @@ public class GameViews : MonoBehaviour
 		AudioManager.PlayEffectAudio ("readygo", false, false);
 		StopView (true);
 		m_ReadyGo.SetActive (true);
-		float t_im_f = 1.4f;
+		float t_countdown = 1.4f;
 		ControlsBase<PopDialogControl>.Instance.popSecPageDialog ("Effect_Seek/Prefab/Text_Ani/Ready_GO_Ani");
 		// After 1.4 seconds the timer resumes, the banner slides out to x=724 over 0.5 seconds,
 		// then is hidden and snapped back to x=0 so the next round starts from the same place.
-		DOTween.Sequence().AppendInterval(t_im_f).AppendCallback(()=>{
+		DOTween.Sequence().AppendInterval(t_countdown).AppendCallback(()=>{
 			StopView (false);
 			m_ReadyGo.transform.DOLocalMoveX(724f,0.5f).OnComplete(()=>{
 				m_ReadyGo.SetActive (false);
@@ -373,20 +373,19 @@ public class GameViews : MonoBehaviour
 		// One find before the goal shows a random praise animation; Random.Range with ints
 		// excludes 3, giving 0, 1 or 2.
 		if (m_CurrentFindNum == m_FindNum - 1) {
-			int t_im_int = Random.Range (0, 3);
-			string tt = "Good_Job_Ani";
-			switch (t_im_int) {
+			string t_aniName = "Good_Job_Ani";
+			switch (Random.Range (0, 3)) {
 			case 0:
-				tt = "Good_Job_Ani";
+				t_aniName = "Good_Job_Ani";
 				break;
 			case 1:
-				tt = "Well_Done_Ani";
+				t_aniName = "Well_Done_Ani";
 				break;
 			case 2:
-				tt = "You_Got_It_Ani";
+				t_aniName = "You_Got_It_Ani";
 				break;
 			}
-			ControlsBase<PopDialogControl>.Instance.popSecPageDialog ("Effect_Seek/Prefab/Text_Ani/"+tt);
+			ControlsBase<PopDialogControl>.Instance.popSecPageDialog ("Effect_Seek/Prefab/Text_Ani/"+t_aniName);
 		}
 		if (m_CurrentFindNum >= m_FindNum) {
 			ComplectGame();
@@ -645,8 +644,7 @@ public class GameViews : MonoBehaviour
 	/// 是否是第一次玩冰冻
 	/// </summary>
 	public void isFirstIce(){
-		bool t_im_bool = Util.Singleton<LocalDataManager>.Instance.getBoolValue (LocalDataDefine.LOCAL_FIRSTPLAYICE, true);
-		if (t_im_bool) {
+		if (Util.Singleton<LocalDataManager>.Instance.getBoolValue (LocalDataDefine.LOCAL_FIRSTPLAYICE, true)) {
 			Util.Singleton<LocalDataManager>.Instance.setBoolValue (LocalDataDefine.LOCAL_FIRSTPLAYICE, false);
 			ControlsBase<PopDialogControl>.Instance.popSecPageDialog ("Prefab/Guild/IcePropTip");
 			ShowStopView (true);
@@ -697,14 +695,14 @@ public class GameViews : MonoBehaviour
 		if (!GameSet.m_gameTipState) {
 			return;
 		}
-		string t_im_str = "Prefab/Game/IceTip"+ControlsBase<UserBaseInfoControl>.Instance.getLanguage();
+		string t_tipPath = "Prefab/Game/IceTip"+ControlsBase<UserBaseInfoControl>.Instance.getLanguage();
 		if (type == 1) {
-			t_im_str = "Prefab/Game/IceTip"+ControlsBase<UserBaseInfoControl>.Instance.getLanguage();
+			t_tipPath = "Prefab/Game/IceTip"+ControlsBase<UserBaseInfoControl>.Instance.getLanguage();
 		}
 		if (type == 2) {
-			t_im_str = "Prefab/Game/FindTip"+ControlsBase<UserBaseInfoControl>.Instance.getLanguage();
+			t_tipPath = "Prefab/Game/FindTip"+ControlsBase<UserBaseInfoControl>.Instance.getLanguage();
 		}
-		GameObject t_go = GameObject.Instantiate (ResourcesLoad.Load (t_im_str))as GameObject; 
+		GameObject t_go = GameObject.Instantiate (ResourcesLoad.Load (t_tipPath))as GameObject; 
 		t_go.transform.SetParent(m_GamePrefabParent.transform, false);
 		if (type == 2) {
 			// Find-tip position depends on the difference count; counts outside 3 to 6 keep the
