@@ -273,7 +273,7 @@ public class ThemeViews : MonoBehaviour
             int x = i;
             // Prefab path uses the one-based theme and level, for example theme 0, mode color, x 2
             // loads Theme/1/color/Levle_item_3.
-            GameObject newLevel = (GameObject)Instantiate((GameObject)ResourcesLoad.Load("Theme/" + (ControlsBase<UserBaseInfoControl>.Instance.getCurrentTheme() + 1) + "/" + typeLevelsStr + "/Levle_item_" + (x + 1)), Vector3.zero, Quaternion.identity);
+            GameObject newLevel = Instantiate((GameObject)ResourcesLoad.Load("Theme/" + (ControlsBase<UserBaseInfoControl>.Instance.getCurrentTheme() + 1) + "/" + typeLevelsStr + "/Levle_item_" + (x + 1)), Vector3.zero, Quaternion.identity);
             newLevel.SetActive(true);
             newLevel.transform.localRotation = Quaternion.identity;
             newLevel.transform.localScale = Vector3.one;
@@ -389,7 +389,7 @@ public class ThemeViews : MonoBehaviour
 
     public void LoadThemeInfo()
     {
-        GameObject chooseObj = (GameObject)Instantiate((GameObject)ResourcesLoad.Load("Prefab/Theme/Choose"), Vector3.zero, Quaternion.identity);
+        GameObject chooseObj = Instantiate((GameObject)ResourcesLoad.Load("Prefab/Theme/Choose"), Vector3.zero, Quaternion.identity);
         chooseObj.transform.SetParent(m_LevelContent.transform, false);
        
 
