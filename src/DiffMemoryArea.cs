@@ -12,11 +12,9 @@ public class DiffMemoryArea : MonoBehaviour {
     // Use this for initialization
     void Start () {
 
-        int num = m_MemoryDiff.Count;
-
         // Hides and removes random spots until m_DiffNum remain. For example, 5 spots with
         // m_DiffNum 3 hides two.
-        for(int i = num;i>m_DiffNum;i--)
+        for(int i = m_MemoryDiff.Count;i>m_DiffNum;i--)
         {
             int x = Random.Range(0, i);
 

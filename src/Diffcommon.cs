@@ -16,11 +16,10 @@ public class Diffcommon : MonoBehaviour {
 	void Start () {
 		// The two lists are treated as pairs by index, so both must hold the same count in
 		// matching order.
-		int Temp = m_TuOneDiffList.Count;
 		MyDebug.Log("m_DiffNum:" + m_DiffNum);
 		// Drops random pairs until m_DiffNum remain; with 8 and 5, three are removed. If the list
 		// already holds m_DiffNum or fewer, nothing is removed.
-		for (int i = Temp; i>m_DiffNum;i--)
+		for (int i = m_TuOneDiffList.Count; i>m_DiffNum;i--)
 		{
 			int x = Random.Range(0, i );
 			MyDebug.Log("x:" + x);
