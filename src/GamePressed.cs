@@ -15,7 +15,7 @@ public class GamePressed : MonoBehaviour {
         entry.callback = new EventTrigger.TriggerEvent();
         // Goes through EventTrigger rather than Button.onClick because the handler needs the
         // pointer data.
-        entry.callback.AddListener(M);
+        entry.callback.AddListener(AddFindError);
         trigger.triggers.Add(entry);
     }
 	
@@ -23,7 +23,7 @@ public class GamePressed : MonoBehaviour {
 	void Update () {
 		
 	}
-    void M(BaseEventData pointData)
+    void AddFindError(BaseEventData pointData)
     {
         // Passes the grandparent transform and the screen-space pointer position of the wrong tap.
         GameViews.Instance.AddFindError(this.transform.parent.parent, pointData.currentInputModule.input.mousePosition);
