@@ -152,13 +152,13 @@ public class ThemeViews : MonoBehaviour
     {
         if (response != null && response.StatusCode == 200)
         {
-            HttpChangeStatu httpLikeStatu = JsonUtility.FromJson<HttpChangeStatu>(TextUtil.DataToData(response.DataAsText));
+            HttpChangeStatu httpChangeStatu = JsonUtility.FromJson<HttpChangeStatu>(TextUtil.DataToData(response.DataAsText));
             // Replies for another command or a theme the player has since left are ignored.
-            if(httpLikeStatu.cmd == 2002 && httpLikeStatu.themeid == ControlsBase<UserBaseInfoControl>.Instance.getCurrentTheme() + 1)
+            if(httpChangeStatu.cmd == 2002 && httpChangeStatu.themeid == ControlsBase<UserBaseInfoControl>.Instance.getCurrentTheme() + 1)
             {
                 // Status 0 shows the grey thumb, any other status the red thumb and the floating
                 // effect.
-                if(httpLikeStatu.status == 0)
+                if(httpChangeStatu.status == 0)
                 {
                     m_Introduce.Find("muzhihui").gameObject.SetActive(true);
                     m_Introduce.Find("muzhihong").gameObject.SetActive(false);
@@ -169,8 +169,8 @@ public class ThemeViews : MonoBehaviour
                     m_Introduce.Find("muzhihong").gameObject.SetActive(true);
                     playZanEffect();
                 }
-                ControlsBase<UserBaseInfoControl>.Instance.setLikeInfoStatus(ControlsBase<UserBaseInfoControl>.Instance.getCurrentTheme(),httpLikeStatu.status);
-                ControlsBase<UserBaseInfoControl>.Instance.setLikeInfonum(ControlsBase<UserBaseInfoControl>.Instance.getCurrentTheme(), httpLikeStatu.status);
+                ControlsBase<UserBaseInfoControl>.Instance.setLikeInfoStatus(ControlsBase<UserBaseInfoControl>.Instance.getCurrentTheme(),httpChangeStatu.status);
+                ControlsBase<UserBaseInfoControl>.Instance.setLikeInfonum(ControlsBase<UserBaseInfoControl>.Instance.getCurrentTheme(), httpChangeStatu.status);
                 m_Introduce.Find("Text").GetComponent<Text>().text = ControlsBase<UserBaseInfoControl>.Instance.getLikeInfo()[ControlsBase<UserBaseInfoControl>.Instance.getCurrentTheme()].num.ToString();
                 // The hall list shows like counts too, so it is rebuilt to match.
                 HallViews.Instance.InitLayoutGroup();
@@ -401,37 +401,37 @@ public class ThemeViews : MonoBehaviour
         m_MemoryBtn.GetComponent<Button>().onClick.AddListener(delegate { clickChanggeModelBtn(GameModleType.MODLE_MEMORY); });
 
     }
-    public void clickChanggeModelBtn(int m_num)
+    public void clickChanggeModelBtn(int model)
     {
 
         // Memory or colour with nothing unlocked shows a localized tip instead of switching mode.
-        if ((m_num == GameModleType.MODLE_COLOR && m_ThisThemeInfo.color <= 0) || (m_num == GameModleType.MODLE_MEMORY && m_ThisThemeInfo.memory <= 0))
+        if ((model == GameModleType.MODLE_COLOR && m_ThisThemeInfo.color <= 0) || (model == GameModleType.MODLE_MEMORY && m_ThisThemeInfo.memory <= 0))
         {
             if (!GameSet.m_gameTipState)
             {
                 return;
             }
-            if (m_num == GameModleType.MODLE_COLOR)
+            if (model == GameModleType.MODLE_COLOR)
                 ControlsBase<PopDialogControl>.Instance.popSecPageDialog("Prefab/Tip/colorTip"+ ControlsBase<UserBaseInfoControl>.Instance.getLanguage());
-            if(m_num == GameModleType.MODLE_MEMORY)
+            if(model == GameModleType.MODLE_MEMORY)
                 ControlsBase<PopDialogControl>.Instance.popSecPageDialog("Prefab/Tip/memoryTip" + ControlsBase<UserBaseInfoControl>.Instance.getLanguage());
             return;
         }
 
         // Each guide shows once, the first time that mode is chosen; the flag is stored as false
         // before it opens.
-        if(Util.Singleton<LocalDataManager>.Instance.getBoolValue(LocalDataDefine.LOCAL_KEY_COLOR, true) && m_num == GameModleType.MODLE_COLOR)
+        if(Util.Singleton<LocalDataManager>.Instance.getBoolValue(LocalDataDefine.LOCAL_KEY_COLOR, true) && model == GameModleType.MODLE_COLOR)
         {
             Util.Singleton<LocalDataManager>.Instance.setBoolValue(LocalDataDefine.LOCAL_KEY_COLOR, false);
             ControlsBase<PopDialogControl>.Instance.popSecPageDialog("Prefab/Guild/colorGuildTip");
         }
-        if (Util.Singleton<LocalDataManager>.Instance.getBoolValue(LocalDataDefine.LOCAL_KEY_MEMORY, true) && m_num == GameModleType.MODLE_MEMORY)
+        if (Util.Singleton<LocalDataManager>.Instance.getBoolValue(LocalDataDefine.LOCAL_KEY_MEMORY, true) && model == GameModleType.MODLE_MEMORY)
         {
             Util.Singleton<LocalDataManager>.Instance.setBoolValue(LocalDataDefine.LOCAL_KEY_MEMORY, false);
             ControlsBase<PopDialogControl>.Instance.popSecPageDialog("Prefab/Guild/memoryGuildTip");
         }
-        m_Model = m_num;
-        LevelLayoutGrounp(m_num);
+        m_Model = model;
+        LevelLayoutGrounp(model);
     }
     public void ChanggeModelBtn(int type)
     {
