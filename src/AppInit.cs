@@ -91,25 +91,25 @@ public class AppInit : MonoBehaviour
                 Localinfo.key = 0;
                 m_LocalInfo.Add(Localinfo);
 
-                GoodDefine tempName = new GoodDefine();
-                tempName.id = i + 1;
-                tempName.num = 0;
-                tempName.status = 0;
-                dLike.Add(tempName);
+                GoodDefine likeInfo = new GoodDefine();
+                likeInfo.id = i + 1;
+                likeInfo.num = 0;
+                likeInfo.status = 0;
+                dLike.Add(likeInfo);
 
-                GameProgress tempNameG = new GameProgress();
-                tempNameG.isComplect = 0;
+                GameProgress progress = new GameProgress();
+                progress.isComplect = 0;
                 // Indexes 2 and 3 (themeid 3 and 4) start with isLock 1. All other themes start
                 // with 0.
                 if (i == 2 || i == 3 )
                 {
-                    tempNameG.isLock = 1;
+                    progress.isLock = 1;
                 }
                 else
                 {
-                    tempNameG.isLock = 0;
+                    progress.isLock = 0;
                 }
-                dGame.Add(tempNameG);
+                dGame.Add(progress);
             }
 
             ControlsBase<UserBaseInfoControl>.Instance.setLocalInfoData(m_LocalInfo);
