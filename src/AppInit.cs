@@ -117,7 +117,7 @@ public class AppInit : MonoBehaviour
 
             // The base values are 20 health, 5 ice, 5 find and ad time 10. Channel 1 overwrites
             // these with 3, 3 and 5 before SavePropData runs, so only the final values are saved.
-            ControlsBase<UserBaseInfoControl>.Instance.setHealthNum(20);
+            ControlsBase<UserBaseInfoControl>.Instance.setHealthNum(LocalDataDefine.LOCAL_KEY_HEALTH_UP);
             ControlsBase<UserBaseInfoControl>.Instance.setIcePropNum(5);
             ControlsBase<UserBaseInfoControl>.Instance.setFIndPropNum(5);
             ControlsBase<UserBaseInfoControl>.Instance.setAdTime(10);
