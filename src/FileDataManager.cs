@@ -50,8 +50,7 @@ public class FileDataManager : Util.Singleton<FileDataManager>
         {
             // A missing table gives default(T), but a present table without itemId throws
             // KeyNotFoundException.
-            var retData = m_DictAllFileData[tagLv][itemId];
-            return (T)retData;
+            return (T)m_DictAllFileData[tagLv][itemId];
         }
         return default(T);
     }
