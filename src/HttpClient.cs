@@ -95,8 +95,7 @@ public class HttpClient
 		if (response != null && response.StatusCode == 200) {
 			MyDebug.Log("1001Time2::" + Time.time);
 			try {
-                string reponHeadStr = TextUtil.DataToData(response.DataAsText);
-				HttpResponseHead tmpHead = JsonUtility.FromJson<HttpResponseHead> (reponHeadStr);
+				HttpResponseHead tmpHead = JsonUtility.FromJson<HttpResponseHead> (TextUtil.DataToData(response.DataAsText));
 				if (tmpHead.cmd == 1001) {
 					PopDialogControl.Callback onBackClose = () => {
 						Application.Quit ();
