@@ -136,8 +136,8 @@ public class HttpClient
 					};
 					ControlsBase<PopDialogControl>.Instance.popTipsDialog ("停服", onBackClose, null, false);
 				}
-			} catch(Exception s) {
-				MyDebug.LogError("接收error"+s);
+			} catch(Exception e) {
+				MyDebug.LogError("接收error"+e);
 				PopDialogControl.Callback onBackClose = () => {
 					Application.Quit ();
 				};
