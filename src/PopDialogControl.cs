@@ -425,9 +425,9 @@ public class PopDialogControl : ControlsBase<PopDialogControl>
 
     public string getNumText(string data)
     {
-        string[] num = data.Split('-');
+        string[] fields = data.Split('-');
         // The entry needs at least three '-' fields; the third is shown as the count text.
-        return num[2];
+        return fields[2];
     }
 
     //webView显示
