@@ -34,7 +34,7 @@ public class ViewBase<T> : MonoBehaviour where T : ViewBase<T>
         if (Instance == null)
         {
             GameObject go = ResourcesLoad.Load(path) as GameObject;
-            prefGo = Instantiate(go) as GameObject;
+            prefGo = Instantiate(go);
             prefGo.AddComponent<T>();
         }
         else
