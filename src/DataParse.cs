@@ -506,26 +506,26 @@ public class DataParse
                 // left and Int32 elements gives 2 values.
                 if (arrayLengthByAttribute <= 1)
                 {
-                    int num7 = receiveData.Length - offset;
-                    int num8 = num7 / 4;
-                    int[] array4 = new int[num8];
-                    for (int j = 0; j < num8; j++)
+                    int remaining = receiveData.Length - offset;
+                    int count = remaining / 4;
+                    int[] allValues = new int[count];
+                    for (int j = 0; j < count; j++)
                     {
-                        array4[j] = BitConverter.ToInt32(receiveData, offset);
+                        allValues[j] = BitConverter.ToInt32(receiveData, offset);
                         offset += 4;
                     }
-                    type.GetField(fieldInfo.Name).SetValue(obj, array4);
+                    type.GetField(fieldInfo.Name).SetValue(obj, allValues);
                     break;
                 }
                 // A sized array reads exactly the attribute count and throws if the buffer is
                 // shorter.
-                int[] array5 = new int[arrayLengthByAttribute];
+                int[] values = new int[arrayLengthByAttribute];
                 for (int j = 0; j < arrayLengthByAttribute; j++)
                 {
-                    array5[j] = BitConverter.ToInt32(receiveData, offset);
+                    values[j] = BitConverter.ToInt32(receiveData, offset);
                     offset += 4;
                 }
-                type.GetField(fieldInfo.Name).SetValue(obj, array5);
+                type.GetField(fieldInfo.Name).SetValue(obj, values);
                 break;
             }
         case "UInt32[]":
@@ -539,24 +539,24 @@ public class DataParse
                 int arrayLengthByAttribute = DataParse.GetArrayLengthByAttribute(fieldInfo);
                 if (arrayLengthByAttribute <= 1)
                 {
-                    int num9 = receiveData.Length - offset;
-                    int num10 = num9 / 4;
-                    uint[] array6 = new uint[num10];
-                    for (int j = 0; j < num10; j++)
+                    int remaining = receiveData.Length - offset;
+                    int count = remaining / 4;
+                    uint[] allValues = new uint[count];
+                    for (int j = 0; j < count; j++)
                     {
-                        array6[j] = BitConverter.ToUInt32(receiveData, offset);
+                        allValues[j] = BitConverter.ToUInt32(receiveData, offset);
                         offset += 4;
                     }
-                    type.GetField(fieldInfo.Name).SetValue(obj, array6);
+                    type.GetField(fieldInfo.Name).SetValue(obj, allValues);
                     break;
                 }
-                uint[] array7 = new uint[arrayLengthByAttribute];
+                uint[] values = new uint[arrayLengthByAttribute];
                 for (int j = 0; j < arrayLengthByAttribute; j++)
                 {
-                    array7[j] = BitConverter.ToUInt32(receiveData, offset);
+                    values[j] = BitConverter.ToUInt32(receiveData, offset);
                     offset += 4;
                 }
-                type.GetField(fieldInfo.Name).SetValue(obj, array7);
+                type.GetField(fieldInfo.Name).SetValue(obj, values);
                 break;
             }
         case "Int16[]":
@@ -570,24 +570,24 @@ public class DataParse
                 int arrayLengthByAttribute = DataParse.GetArrayLengthByAttribute(fieldInfo);
                 if (arrayLengthByAttribute <= 1)
                 {
-                    int num11 = receiveData.Length - offset;
-                    int num12 = num11 / 2;
-                    short[] array8 = new short[num12];
-                    for (int j = 0; j < num12; j++)
+                    int remaining = receiveData.Length - offset;
+                    int count = remaining / 2;
+                    short[] allValues = new short[count];
+                    for (int j = 0; j < count; j++)
                     {
-                        array8[j] = BitConverter.ToInt16(receiveData, offset);
+                        allValues[j] = BitConverter.ToInt16(receiveData, offset);
                         offset += 2;
                     }
-                    type.GetField(fieldInfo.Name).SetValue(obj, array8);
+                    type.GetField(fieldInfo.Name).SetValue(obj, allValues);
                     break;
                 }
-                short[] array9 = new short[arrayLengthByAttribute];
+                short[] values = new short[arrayLengthByAttribute];
                 for (int j = 0; j < arrayLengthByAttribute; j++)
                 {
-                    array9[j] = BitConverter.ToInt16(receiveData, offset);
+                    values[j] = BitConverter.ToInt16(receiveData, offset);
                     offset += 2;
                 }
-                type.GetField(fieldInfo.Name).SetValue(obj, array9);
+                type.GetField(fieldInfo.Name).SetValue(obj, values);
                 break;
             }
         case "UInt16[]":
@@ -601,24 +601,24 @@ public class DataParse
                 int arrayLengthByAttribute = DataParse.GetArrayLengthByAttribute(fieldInfo);
                 if (arrayLengthByAttribute <= 1)
                 {
-                    int num13 = receiveData.Length - offset;
-                    int num14 = num13 / 2;
-                    ushort[] array10 = new ushort[num14];
-                    for (int j = 0; j < num14; j++)
+                    int remaining = receiveData.Length - offset;
+                    int count = remaining / 2;
+                    ushort[] allValues = new ushort[count];
+                    for (int j = 0; j < count; j++)
                     {
-                        array10[j] = BitConverter.ToUInt16(receiveData, offset);
+                        allValues[j] = BitConverter.ToUInt16(receiveData, offset);
                         offset += 2;
                     }
-                    type.GetField(fieldInfo.Name).SetValue(obj, array10);
+                    type.GetField(fieldInfo.Name).SetValue(obj, allValues);
                     break;
                 }
-                ushort[] array11 = new ushort[arrayLengthByAttribute];
+                ushort[] values = new ushort[arrayLengthByAttribute];
                 for (int j = 0; j < arrayLengthByAttribute; j++)
                 {
-                    array11[j] = BitConverter.ToUInt16(receiveData, offset);
+                    values[j] = BitConverter.ToUInt16(receiveData, offset);
                     offset += 2;
                 }
-                type.GetField(fieldInfo.Name).SetValue(obj, array11);
+                type.GetField(fieldInfo.Name).SetValue(obj, values);
                 break;
             }
         case "Char[]":
@@ -632,24 +632,24 @@ public class DataParse
                 int arrayLengthByAttribute = DataParse.GetArrayLengthByAttribute(fieldInfo);
                 if (arrayLengthByAttribute <= 1)
                 {
-                    int num15 = receiveData.Length - offset;
-                    int num16 = num15 / 2;
-                    char[] array12 = new char[num16];
-                    for (int j = 0; j < num16; j++)
+                    int remaining = receiveData.Length - offset;
+                    int count = remaining / 2;
+                    char[] allValues = new char[count];
+                    for (int j = 0; j < count; j++)
                     {
-                        array12[j] = BitConverter.ToChar(receiveData, offset);
+                        allValues[j] = BitConverter.ToChar(receiveData, offset);
                         offset += 2;
                     }
-                    type.GetField(fieldInfo.Name).SetValue(obj, array12);
+                    type.GetField(fieldInfo.Name).SetValue(obj, allValues);
                     break;
                 }
-                char[] array13 = new char[arrayLengthByAttribute];
+                char[] values = new char[arrayLengthByAttribute];
                 for (int j = 0; j < arrayLengthByAttribute; j++)
                 {
-                    array13[j] = BitConverter.ToChar(receiveData, offset);
+                    values[j] = BitConverter.ToChar(receiveData, offset);
                     offset += 2;
                 }
-                type.GetField(fieldInfo.Name).SetValue(obj, array13);
+                type.GetField(fieldInfo.Name).SetValue(obj, values);
                 break;
             }
         case "Int64[]":
@@ -663,24 +663,24 @@ public class DataParse
                 int arrayLengthByAttribute = DataParse.GetArrayLengthByAttribute(fieldInfo);
                 if (arrayLengthByAttribute <= 1)
                 {
-                    int num17 = receiveData.Length - offset;
-                    int num18 = num17 / 8;
-                    long[] array14 = new long[num18];
-                    for (int j = 0; j < num18; j++)
+                    int remaining = receiveData.Length - offset;
+                    int count = remaining / 8;
+                    long[] allValues = new long[count];
+                    for (int j = 0; j < count; j++)
                     {
-                        array14[j] = BitConverter.ToInt64(receiveData, offset);
+                        allValues[j] = BitConverter.ToInt64(receiveData, offset);
                         offset += 8;
                     }
-                    type.GetField(fieldInfo.Name).SetValue(obj, array14);
+                    type.GetField(fieldInfo.Name).SetValue(obj, allValues);
                     break;
                 }
-                long[] array15 = new long[arrayLengthByAttribute];
+                long[] values = new long[arrayLengthByAttribute];
                 for (int j = 0; j < arrayLengthByAttribute; j++)
                 {
-                    array15[j] = BitConverter.ToInt64(receiveData, offset);
+                    values[j] = BitConverter.ToInt64(receiveData, offset);
                     offset += 8;
                 }
-                type.GetField(fieldInfo.Name).SetValue(obj, array15);
+                type.GetField(fieldInfo.Name).SetValue(obj, values);
                 break;
             }
         case "UInt64[]":
@@ -694,24 +694,24 @@ public class DataParse
                 int arrayLengthByAttribute = DataParse.GetArrayLengthByAttribute(fieldInfo);
                 if (arrayLengthByAttribute <= 1)
                 {
-                    int num19 = receiveData.Length - offset;
-                    int num20 = num19 / 8;
-                    ulong[] array16 = new ulong[num20];
-                    for (int j = 0; j < num20; j++)
+                    int remaining = receiveData.Length - offset;
+                    int count = remaining / 8;
+                    ulong[] allValues = new ulong[count];
+                    for (int j = 0; j < count; j++)
                     {
-                        array16[j] = BitConverter.ToUInt64(receiveData, offset);
+                        allValues[j] = BitConverter.ToUInt64(receiveData, offset);
                         offset += 8;
                     }
-                    type.GetField(fieldInfo.Name).SetValue(obj, array16);
+                    type.GetField(fieldInfo.Name).SetValue(obj, allValues);
                     break;
                 }
-                ulong[] array17 = new ulong[arrayLengthByAttribute];
+                ulong[] values = new ulong[arrayLengthByAttribute];
                 for (int j = 0; j < arrayLengthByAttribute; j++)
                 {
-                    array17[j] = BitConverter.ToUInt64(receiveData, offset);
+                    values[j] = BitConverter.ToUInt64(receiveData, offset);
                     offset += 8;
                 }
-                type.GetField(fieldInfo.Name).SetValue(obj, array17);
+                type.GetField(fieldInfo.Name).SetValue(obj, values);
                 break;
             }
         default:
@@ -780,15 +780,15 @@ public class DataParse
     private static object GetStructValue<T>(int arrayLength, Type elementType, ref int start, byte[] receiveData) where T : struct
     {
         int structLength = DataParse.GetStructLength(elementType);
-        T[] array = new T[arrayLength];
+        T[] records = new T[arrayLength];
         for(int i = 0;i < arrayLength;i++)
         {
-            byte[] array2 = new byte[structLength];
-            Array.Copy(receiveData, start, array2, 0, structLength);
-            array[i] = (T)DataParse.BytesToStruct(array2, elementType);
+            byte[] recordBytes = new byte[structLength];
+            Array.Copy(receiveData, start, recordBytes, 0, structLength);
+            records[i] = (T)DataParse.BytesToStruct(recordBytes, elementType);
             start += structLength;
         }
-        return array;
+        return records;
     }
     public static int GetStructLength<T>()
     {
@@ -950,18 +950,18 @@ public class DataParse
     /// </summary>
     public static byte[] ReceiveData(byte[] data, out byte[] msg, int dataLength)
     {
-        byte[] array = new byte[dataLength];
-        byte[] array2 = new byte[data.Length - dataLength];
-        Array.Copy(data, 0, array, 0, dataLength);
-        Array.Copy(data, dataLength, array2, 0, data.Length - dataLength);
-        msg = array2;
-        return array;
+        byte[] head = new byte[dataLength];
+        byte[] rest = new byte[data.Length - dataLength];
+        Array.Copy(data, 0, head, 0, dataLength);
+        Array.Copy(data, dataLength, rest, 0, data.Length - dataLength);
+        msg = rest;
+        return head;
     }
     public static byte[] CopyHeadMsgData(byte[] data, int dataLength)
     {
-        byte[] array = new byte[dataLength];
-        Array.Copy(data, 0, array, 0, dataLength);
-        return array;
+        byte[] head = new byte[dataLength];
+        Array.Copy(data, 0, head, 0, dataLength);
+        return head;
     }
     /// <summary>
     /// Decodes back-to-back records of the cached length; a trailing partial record is ignored. One
@@ -977,12 +977,12 @@ public class DataParse
             return list;
         }
     
-        byte[] array = new byte[structLength];
+        byte[] recordBytes = new byte[structLength];
         // A cached length of 0 makes this division throw for any non-empty input.
         for (int i = 0; i < mainMsg.Length / structLength; i++)
         {           
-            Array.Copy(mainMsg, i * structLength, array, 0, structLength);
-            T item = DataParse.BytesToStruct<T>(array);
+            Array.Copy(mainMsg, i * structLength, recordBytes, 0, structLength);
+            T item = DataParse.BytesToStruct<T>(recordBytes);
             list.Add(item);
         }
         return list;
@@ -995,13 +995,13 @@ public class DataParse
     {
         int count = structList.Count;
         int structLength = DataParse.GetStructLength<T>();
-        byte[] array = new byte[structLength * count];
+        byte[] result = new byte[structLength * count];
         for (int i = 0; i < count; i++)
         {
-            byte[] array2 = DataParse.StructToBytes(structList[i]);
-            Array.Copy(array2, 0, array, structLength * i, structLength);
+            byte[] recordBytes = DataParse.StructToBytes(structList[i]);
+            Array.Copy(recordBytes, 0, result, structLength * i, structLength);
         }
-        return array;
+        return result;
     }
     /// <summary>
     /// Variable-length variant: records are concatenated at their actual serialised lengths, so it
@@ -1010,23 +1010,23 @@ public class DataParse
     public static byte[] StructListToBytesEx<T>(List<T> structList) where T : struct
     {
         List<byte[]> list = new List<byte[]>();
-        int num = 0;
+        int totalLength = 0;
         
         for (int i = 0; i < structList.Count; i++)
         {
-            byte[] array = DataParse.StructToBytes(structList[i]);
-            num += array.Length;
-            list.Add(array);
+            byte[] recordBytes = DataParse.StructToBytes(structList[i]);
+            totalLength += recordBytes.Length;
+            list.Add(recordBytes);
         }
-        byte[] array2 = new byte[num];
-        int num2 = 0;
+        byte[] result = new byte[totalLength];
+        int offset = 0;
         
         for (int j = 0; j < list.Count; j++)
         {
-            Array.Copy(list[j], 0, array2, num2, list[j].Length);
-            num2 += list[j].Length;
+            Array.Copy(list[j], 0, result, offset, list[j].Length);
+            offset += list[j].Length;
         }
-        return array2;
+        return result;
     }
     /// <summary>
     /// Reads the element count from MyTypeAttribute.ArrayLength, returning 0 when the field carries no such
