@@ -20,7 +20,7 @@ public class HallViews : MonoBehaviour
     public Transform m_LevelScroll;
     private GameObject m_QuickMenu;
     public bool isFirstLogin;
-    private static Dictionary<string, int> gd;
+    private static Dictionary<string, int> themeItemChildIndex;
 
     public static HallViews Instance
     {
@@ -306,8 +306,8 @@ public class HallViews : MonoBehaviour
         ControlsBase<UserBaseInfoControl>.Instance.setCurrentTheme(theme);
 
         // A locked theme goes through the key check instead of opening the theme view.
-        bool isActive = ControlsBase<UserBaseInfoControl>.Instance.geteGameProgress()[theme].isLock == 0;
-        if (isActive)
+        bool isLocked = ControlsBase<UserBaseInfoControl>.Instance.geteGameProgress()[theme].isLock == 0;
+        if (isLocked)
         {
             lockKey(theme);
             return;
