@@ -313,7 +313,7 @@ public class HallViews : MonoBehaviour
             return;
         }
         BackButtonContrils.type = 3;
-        ThemeViews.Instance.setModel(1);
+        ThemeViews.Instance.setModel(GameModleType.MODLE_COMMON);
         ThemeViews.Instance.StartTheme();
 
         HallThemeMove(1);
