@@ -127,21 +127,21 @@ public class HallViews : MonoBehaviour
                 // gets one record per level.
                 for (int i = 0; i < 3; i++)
                 {
-                    int num = 0;
+                    int levelCount = 0;
                     if (i == 0)
                     {
-                        num = ControlsBase<UserBaseInfoControl>.Instance.getInfoData()[k].common;
+                        levelCount = ControlsBase<UserBaseInfoControl>.Instance.getInfoData()[k].common;
                     }
                     else if (i == 1)
                     {
-                        num = ControlsBase<UserBaseInfoControl>.Instance.getInfoData()[k].color;
+                        levelCount = ControlsBase<UserBaseInfoControl>.Instance.getInfoData()[k].color;
                     }
                     else if (i == 2)
                     {
-                        num = ControlsBase<UserBaseInfoControl>.Instance.getInfoData()[k].memory;
+                        levelCount = ControlsBase<UserBaseInfoControl>.Instance.getInfoData()[k].memory;
                     }
 
-                    for (int j = 0; j < num; j++)
+                    for (int j = 0; j < levelCount; j++)
                     {
 
                         GamePlayTime gamePlayTime = new GamePlayTime();
@@ -189,21 +189,21 @@ public class HallViews : MonoBehaviour
         for (int i = 0; i < ControlsBase<UserBaseInfoControl>.Instance.getInfoData().Count; i++)
         {
             // Items follow display order, so rankid (1-based) picks which theme goes in slot i.
-            // Every later lookup uses num, not i.
-            int num = ControlsBase<UserBaseInfoControl>.Instance.getInfoData()[i].rankid - 1;
+            // Every later lookup uses theme, not i.
+            int theme = ControlsBase<UserBaseInfoControl>.Instance.getInfoData()[i].rankid - 1;
             // This is total levels minus one. A theme with exactly one level gives fenmu 0, and
             // the fill becomes 0/0 = NaN.
-            float fenmu = ControlsBase<UserBaseInfoControl>.Instance.getInfoData()[num].color + ControlsBase<UserBaseInfoControl>.Instance.getInfoData()[num].common + ControlsBase<UserBaseInfoControl>.Instance.getInfoData()[num].memory - 1;
+            float fenmu = ControlsBase<UserBaseInfoControl>.Instance.getInfoData()[theme].color + ControlsBase<UserBaseInfoControl>.Instance.getInfoData()[theme].common + ControlsBase<UserBaseInfoControl>.Instance.getInfoData()[theme].memory - 1;
             // Progress also subtracts one, so an untouched theme with 1 in each count shows 3-1
             // over total-1. For example, with 10+10+10 levels: 2/29, about 7%.
-            float fenzi = ControlsBase<UserBaseInfoControl>.Instance.getLocalInfoData()[num].color + ControlsBase<UserBaseInfoControl>.Instance.getLocalInfoData()[num].common + ControlsBase<UserBaseInfoControl>.Instance.getLocalInfoData()[num].memory - 1;
-            GameObject gameObject = (GameObject)Instantiate(ResourcesLoad.Load("Theme/" + (num + 1) + "/theme_item_" + (num + 1)), Vector3.zero, Quaternion.identity);
+            float fenzi = ControlsBase<UserBaseInfoControl>.Instance.getLocalInfoData()[theme].color + ControlsBase<UserBaseInfoControl>.Instance.getLocalInfoData()[theme].common + ControlsBase<UserBaseInfoControl>.Instance.getLocalInfoData()[theme].memory - 1;
+            GameObject gameObject = (GameObject)Instantiate(ResourcesLoad.Load("Theme/" + (theme + 1) + "/theme_item_" + (theme + 1)), Vector3.zero, Quaternion.identity);
             gameObject.SetActive(true);
             gameObject.transform.SetParent(m_ThemeContent.transform, false);
             gameObject.transform.localScale = new Vector3(1, 1, 1);
             // The whole item and its "pic", "go", "lock" and "lockBtn" children all route to
-            // ClickThem with the same captured num.
-            gameObject.GetComponent<Button>().onClick.AddListener(delegate { ClickThem(num); });
+            // ClickThem with the same captured theme.
+            gameObject.GetComponent<Button>().onClick.AddListener(delegate { ClickThem(theme); });
 
 
             foreach (Transform trans in gameObject.transform.GetComponentsInChildren<Transform>())
@@ -213,7 +213,7 @@ public class HallViews : MonoBehaviour
                 switch (trans.name)
                 {
                     case "pic":
-                        trans.GetComponent<Button>().onClick.AddListener(delegate { ClickThem(num); });
+                        trans.GetComponent<Button>().onClick.AddListener(delegate { ClickThem(theme); });
                         break;
 
                     case "tip":
@@ -221,17 +221,17 @@ public class HallViews : MonoBehaviour
                     case "Text":
                         if (ControlsBase<UserBaseInfoControl>.Instance.getLikeInfo() != null && ControlsBase<UserBaseInfoControl>.Instance.getLikeInfo().Count > 0)
                         {
-                            trans.gameObject.GetComponent<Text>().text = ControlsBase<UserBaseInfoControl>.Instance.getLikeInfo()[num].num.ToString();
+                            trans.gameObject.GetComponent<Text>().text = ControlsBase<UserBaseInfoControl>.Instance.getLikeInfo()[theme].num.ToString();
                         } else
                         {
                             trans.gameObject.SetActive(false);
                         }
                         break;
                     case "name":
-                        trans.gameObject.GetComponent<Text>().text = ControlsBase<UserBaseInfoControl>.Instance.getLanguageStr(ControlsBase<UserBaseInfoControl>.Instance.getInfoData()[num].nameid);
+                        trans.gameObject.GetComponent<Text>().text = ControlsBase<UserBaseInfoControl>.Instance.getLanguageStr(ControlsBase<UserBaseInfoControl>.Instance.getInfoData()[theme].nameid);
                         break;
                     case "zuozhe":
-                        trans.gameObject.GetComponent<Text>().text = ControlsBase<UserBaseInfoControl>.Instance.getLanguageStr(ControlsBase<UserBaseInfoControl>.Instance.getInfoData()[num].authorId);
+                        trans.gameObject.GetComponent<Text>().text = ControlsBase<UserBaseInfoControl>.Instance.getLanguageStr(ControlsBase<UserBaseInfoControl>.Instance.getInfoData()[theme].authorId);
                         break;
                     case "progress":
                         // A zero-length interval defers the fill tween to a callback. The fill
@@ -247,20 +247,20 @@ public class HallViews : MonoBehaviour
                         trans.gameObject.GetComponent<TextProgress>().m_ProgressText = (int)System.Math.Round((fenzi / fenmu) * 100, 0);
                         break;
                     case "go":
-                        trans.GetComponent<Button>().onClick.AddListener(delegate { ClickThem(num); });
+                        trans.GetComponent<Button>().onClick.AddListener(delegate { ClickThem(theme); });
                         break;
                     case "lock":
                         // isLock 0 means locked and 1 means unlocked. The lock overlay is shown
                         // and made clickable only while locked.
-                        bool activeLock = ControlsBase<UserBaseInfoControl>.Instance.geteGameProgress()[num].isLock == 0;
+                        bool activeLock = ControlsBase<UserBaseInfoControl>.Instance.geteGameProgress()[theme].isLock == 0;
                         trans.gameObject.SetActive(activeLock);
                         if (activeLock)
                         {
-                            trans.gameObject.AddComponent<Button>().onClick.AddListener(delegate { ClickThem(num); });
+                            trans.gameObject.AddComponent<Button>().onClick.AddListener(delegate { ClickThem(theme); });
                         }
                         break;
                     case "lockBtn":
-                        trans.GetComponent<Button>().onClick.AddListener(delegate { ClickThem(num); });
+                        trans.GetComponent<Button>().onClick.AddListener(delegate { ClickThem(theme); });
                         break;
                 }
             }
