@@ -7,7 +7,7 @@ public class OppoSDk : MonoBehaviour
     void Start()
     {
     }
-    private static TweenCallback ew;
+    private static TweenCallback loadHallCallback;
     // Update is called once per frame
     void Update()
     {
