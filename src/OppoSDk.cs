@@ -95,7 +95,7 @@ public class OppoSDk : MonoBehaviour
             ControlsBase<PopDialogControl>.Instance.popSecPageDialog("Effect_Seek/Prefab/Change_Mask_Close");
 
             // The 0.6 s delay lets the close-mask dialog play before SeekHall starts loading.
-            TweenSettingsExtensions.AppendCallback(TweenSettingsExtensions.AppendInterval(DOTween.Sequence(), 0.6f), () =>
+            DOTween.Sequence().AppendInterval(0.6f).AppendCallback(() =>
             {
                 Util.Singleton<SceneManager>.Instance.LoadSceneAsync("SeekHall");
 
