@@ -33,11 +33,11 @@ public class UnityAdsControl : MonoBehaviour {
             return;
         }
 
-        int xx = Random.Range(0, 100);
-        if (xx < 50)
+        int roll = Random.Range(0, 100);
+        if (roll < 50)
         {
         }
-        else if (xx > 90)
+        else if (roll > 90)
         {
             ControlsBase<PopDialogControl>.Instance.popSecPageDialog("Prefab/Guild/AdRemove");
         }
