@@ -63,15 +63,13 @@ public class EventControl : ControlsBase<EventControl>
     /// </summary>
     private void onButtonClick(object data)
     {
-        float volume = 0.6f;
-        AudioManager.PlayEffectAudio("B02", false, volume, false);
+        AudioManager.PlayEffectAudio("B02", false, 0.6f, false);
     }
 
 
     private void onCloseButtonClick(object data)
     {
-        float volume = 0.6f;
-        AudioManager.PlayEffectAudio("B01", false, volume, false);
+        AudioManager.PlayEffectAudio("B01", false, 0.6f, false);
     }
 
     private void onListMove(object data)
