@@ -46,7 +46,7 @@ public class SDKShowAds : ControlsBase<SDKShowAds>
             {
                 using (AndroidJavaObject jo = jc.GetStatic<AndroidJavaObject>("currentActivity"))
                 {
-                    jo.Call("showBanner",type.ToString());
+                    jo.Call("showBanner",type);
                 }
             }
         }
