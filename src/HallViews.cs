@@ -197,16 +197,16 @@ public class HallViews : MonoBehaviour
             // Progress also subtracts one, so an untouched theme with 1 in each count shows 3-1
             // over total-1. For example, with 10+10+10 levels: 2/29, about 7%.
             float fenzi = ControlsBase<UserBaseInfoControl>.Instance.getLocalInfoData()[theme].color + ControlsBase<UserBaseInfoControl>.Instance.getLocalInfoData()[theme].common + ControlsBase<UserBaseInfoControl>.Instance.getLocalInfoData()[theme].memory - 1;
-            GameObject gameObject = (GameObject)Instantiate(ResourcesLoad.Load("Theme/" + (theme + 1) + "/theme_item_" + (theme + 1)), Vector3.zero, Quaternion.identity);
-            gameObject.SetActive(true);
-            gameObject.transform.SetParent(m_ThemeContent.transform, false);
-            gameObject.transform.localScale = new Vector3(1, 1, 1);
+            GameObject item = (GameObject)Instantiate(ResourcesLoad.Load("Theme/" + (theme + 1) + "/theme_item_" + (theme + 1)), Vector3.zero, Quaternion.identity);
+            item.SetActive(true);
+            item.transform.SetParent(m_ThemeContent.transform, false);
+            item.transform.localScale = new Vector3(1, 1, 1);
             // The whole item and its "pic", "go", "lock" and "lockBtn" children all route to
             // ClickThem with the same captured theme.
-            gameObject.GetComponent<Button>().onClick.AddListener(delegate { ClickThem(theme); });
+            item.GetComponent<Button>().onClick.AddListener(delegate { ClickThem(theme); });
 
 
-            foreach (Transform trans in gameObject.transform.GetComponentsInChildren<Transform>())
+            foreach (Transform trans in item.transform.GetComponentsInChildren<Transform>())
             {
 
 
@@ -273,16 +273,16 @@ public class HallViews : MonoBehaviour
     /**快速开始按钮 */
     public void LoadMenu()
     {
-        GameObject gameObject = (GameObject)Instantiate(ResourcesLoad.Load("Prefab/Ui/Hall/QuickMenu"), Vector3.zero, Quaternion.identity);
-        gameObject.SetActive(true);
-        gameObject.transform.localScale = new Vector3(1, 1, 1);
-        gameObject.transform.localPosition = new Vector3(0, 0, 0);
+        GameObject menu = (GameObject)Instantiate(ResourcesLoad.Load("Prefab/Ui/Hall/QuickMenu"), Vector3.zero, Quaternion.identity);
+        menu.SetActive(true);
+        menu.transform.localScale = new Vector3(1, 1, 1);
+        menu.transform.localPosition = new Vector3(0, 0, 0);
         // Scale and position are set before parenting. SetParent(false) then keeps those local
         // values under the content.
-        gameObject.transform.SetParent(m_ThemeContent.transform, false);
+        menu.transform.SetParent(m_ThemeContent.transform, false);
 
         LoadTheme();
-        m_QuickMenu = gameObject;
+        m_QuickMenu = menu;
     }
 
     public void RefreshQuickMenu()

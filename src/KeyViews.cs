@@ -22,10 +22,10 @@ public class KeyViews : MonoBehaviour
 
         // The icon is picked by the current theme, while the key cost uses the lock-chosen theme.
         // Both are set in ClickThem before this opens.
-        GameObject gameObject = (GameObject)Instantiate(ResourcesLoad.Load("Prefab/Ui/Continu/theme" + (ControlsBase<UserBaseInfoControl>.Instance.getCurrentTheme() + 1)), Vector3.zero, Quaternion.identity);
-        gameObject.SetActive(true);
-        gameObject.transform.SetParent(m_Icon.transform, false);
-        gameObject.transform.localScale = new Vector3(1, 1, 1);
+        GameObject icon = (GameObject)Instantiate(ResourcesLoad.Load("Prefab/Ui/Continu/theme" + (ControlsBase<UserBaseInfoControl>.Instance.getCurrentTheme() + 1)), Vector3.zero, Quaternion.identity);
+        icon.SetActive(true);
+        icon.transform.SetParent(m_Icon.transform, false);
+        icon.transform.localScale = new Vector3(1, 1, 1);
 
     }
 

@@ -8,10 +8,10 @@ public class LockSuceess : MonoBehaviour
     void Start()
     {
         // The icon uses the current theme, which ClickThem set to the unlocked one.
-        GameObject gameObject = (GameObject)Instantiate(ResourcesLoad.Load("Prefab/Ui/Continu/theme" + (ControlsBase<UserBaseInfoControl>.Instance.getCurrentTheme() + 1)), Vector3.zero, Quaternion.identity);
-        gameObject.SetActive(true);
-        gameObject.transform.SetParent(m_Icon.transform, false);
-        gameObject.transform.localScale = new Vector3(1, 1, 1);
+        GameObject icon = (GameObject)Instantiate(ResourcesLoad.Load("Prefab/Ui/Continu/theme" + (ControlsBase<UserBaseInfoControl>.Instance.getCurrentTheme() + 1)), Vector3.zero, Quaternion.identity);
+        icon.SetActive(true);
+        icon.transform.SetParent(m_Icon.transform, false);
+        icon.transform.localScale = new Vector3(1, 1, 1);
     }
 
     // Update is called once per frame
