@@ -20,7 +20,6 @@ public class HallViews : MonoBehaviour
     public Transform m_LevelScroll;
     private GameObject m_QuickMenu;
     public bool isFirstLogin;
-    private static Dictionary<string, int> themeItemChildIndex;
 
     public static HallViews Instance
     {

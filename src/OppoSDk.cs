@@ -7,7 +7,6 @@ public class OppoSDk : MonoBehaviour
     void Start()
     {
     }
-    private static TweenCallback loadHallCallback;
     // Update is called once per frame
     void Update()
     {
