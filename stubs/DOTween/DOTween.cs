@@ -2,8 +2,6 @@
 // value on its first update and moves to the end value over its duration with its ease; sequences place
 // tweens, intervals and callbacks one after another; loops restart or add up (Incremental); OnComplete
 // runs at the end. A tween whose target was destroyed is dropped, as DOTween's safe mode does.
-// A Sequence's Append methods are reachable both as its own methods and through TweenSettingsExtensions,
-// as the game calls them both ways.
 using System;
 using System.Collections.Generic;
 using UnityEngine;
@@ -365,21 +363,6 @@ namespace DG.Tweening
         {
             t.m_OnComplete = action;
             return t;
-        }
-
-        public static Sequence Append(this Sequence s, Tween t)
-        {
-            return s.Append(t);
-        }
-
-        public static Sequence AppendInterval(this Sequence s, float interval)
-        {
-            return s.AppendInterval(interval);
-        }
-
-        public static Sequence AppendCallback(this Sequence s, TweenCallback callback)
-        {
-            return s.AppendCallback(callback);
         }
     }
 
