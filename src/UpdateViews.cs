@@ -226,7 +226,7 @@ public class UpdateViews : ViewBase<UpdateViews> {
             MyDebug.Log("2001Time2::" + Time.time);
             try
             {
-                HallViews.HttpLoginHead headInfo = JsonUtility.FromJson<HallViews.HttpLoginHead>((TextUtil.DataToData(response.DataAsText)));
+                HallViews.HttpLoginHead headInfo = JsonUtility.FromJson<HallViews.HttpLoginHead>(TextUtil.DataToData(response.DataAsText));
                 // A reply whose cmd is not 2001 logs in from the saved likes.
                 if (headInfo.cmd == 2001)
                 {
